@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Media;
+using Microsoft.Xna.Framework.Content;
+
+namespace sleep
+{
+    /// <summary>
+    /// Power-up entity that drifts by Velocity and is drawn only while active.
+    /// </summary>
+    public class DoubleJump : Entity
+    {
+        public DoubleJump(ContentManager cm, Vector2 position, Vector2 vel)
+        {
+            LoadContent(cm);
+            // Reset already sets position, velocity and IsActive, so the next two lines repeat it.
+            Reset(position, vel);
+            IsActive = true;
+            Velocity = vel;
+            IsEntityCollidable = true;
+        }
+
+        public void LoadContent(ContentManager cm)
+        {
+            defaultAnimation = new Animation(cm.Load<Texture2D>("Items/double_jump"), 36, .2f, true);
+            sprite.PlayAnimation(defaultAnimation);
+            localBounds = new Rectangle(1, 1, 34, 34);
+        }
+
+        //new double jump domain
+        public void Reset(Vector2 position, Vector2 vel)
+        {
+            Position = position;
+            Velocity = vel;
+            IsActive = true;
+            sprite.PlayAnimation(defaultAnimation);
+        }
+
+        //old double jump domain
+        public override void Reset(Vector2 position)
+        {
+            // The one-argument Reset leaves the item stationary.
+            this.Reset(position, Vector2.Zero);
+        }
+
+        public override void Update(GameTime gameTime, List<Entity> entities)
+        {
+            base.Update(gameTime);
+            if (IsActive && Velocity != Vector2.Zero)
+            {
+                // Velocity is added once per Update, not scaled by elapsed time. A velocity of
+                // (2,0) moves 2 pixels every frame.
+                Position += Velocity;
+            }
+
+            // Collision handling runs whether or not the item is active.
+            HandleEntityCollision(entities);
+            sprite.PlayAnimation(defaultAnimation);
+        }
+
+        public override void DecideEntityCollisionResolution(Entity e)
+        {
+            Entity.GetType(e);
+        }
+
+        public override void Draw(GameTime gameTime, SpriteBatch spriteBatch, Camera2D camera, ProjectMercury.Renderers.Renderer particleRenderer)
+        {
+            if (!IsActive) return;
+            sprite.Draw(gameTime, spriteBatch, camera.Transform(Position), flip);
+        }
+    }
+}
