@@ -131,7 +131,7 @@ namespace sleep
                 }
             }
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             sprite.Draw(gameTime, spriteBatch, camera.Transform(Position), flip);
         }

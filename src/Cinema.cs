@@ -10,7 +10,7 @@ namespace sleep
     /// </summary>
     public class QuickFade : CinemaState
     {
-        Color initialColor = Color.TransparentBlack;
+        Color initialColor = Color.Transparent;
         bool updateWorld = true;
 
         public QuickFade(Cinema c)
@@ -38,10 +38,10 @@ namespace sleep
         {
             // TransparentBlack doubles as "no start colour", so the given colour is applied once
             // on the first update only.
-            if (initialColor != Color.TransparentBlack)
+            if (initialColor != Color.Transparent)
             {
                 game.FadeColor = initialColor;
-                initialColor = Color.TransparentBlack;
+                initialColor = Color.Transparent;
             }
 
             base.Update(gameTime, game);
@@ -138,7 +138,7 @@ namespace sleep
         public override void Update(GameTime gameTime, SleepGame game)
         {
             // Clears any fade left by an earlier step, so the eyes are seen unobscured.
-            game.FadeColor = Color.TransparentBlack;
+            game.FadeColor = Color.Transparent;
 
             // The post-increment plays the current index and then moves on, so a finished set is
             // replayed once before the next one starts.

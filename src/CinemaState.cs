@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
@@ -120,18 +119,18 @@ namespace sleep
         Color InitialFadeColor;
         Color FinalFadeColor;
 
-        public FadeOut(Cinema c) : base() { cinemaObject = c; fadeCurrTime = 0; InitialFadeColor = Color.TransparentBlack; FinalFadeColor = Color.Black;}
+        public FadeOut(Cinema c) : base() { cinemaObject = c; fadeCurrTime = 0; InitialFadeColor = Color.Transparent; FinalFadeColor = Color.Black;}
         /// <summary>
         /// Fade length is in seconds; the one-argument constructor leaves it at zero.
         /// </summary>
-        public FadeOut(Cinema c, float time) : base() { cinemaObject = c; fadeMaxTime = time; fadeCurrTime = 0; InitialFadeColor = Color.TransparentBlack; FinalFadeColor = Color.Black; }
+        public FadeOut(Cinema c, float time) : base() { cinemaObject = c; fadeMaxTime = time; fadeCurrTime = 0; InitialFadeColor = Color.Transparent; FinalFadeColor = Color.Black; }
         public FadeOut(Cinema c, float time, bool update) : base() 
         {
             updateWorld = update;
             cinemaObject = c; 
             fadeMaxTime = time; 
             fadeCurrTime = 0; 
-            InitialFadeColor = Color.TransparentBlack; 
+            InitialFadeColor = Color.Transparent; 
             FinalFadeColor = Color.Black; 
         }
 
@@ -179,9 +178,9 @@ namespace sleep
         Color InitialFadeColor;
         Color FinalFadeColor;
 
-        public FadeIn(Cinema c) : base() { cinemaObject = c; fadeCurrTime = 0; InitialFadeColor = Color.Black; FinalFadeColor = Color.TransparentBlack; }
-        public FadeIn(Cinema c, float time) : base() { cinemaObject = c; fadeMaxTime = time; fadeCurrTime = 0; InitialFadeColor = Color.Black; FinalFadeColor = Color.TransparentBlack; }
-        public FadeIn(Cinema c, float time, bool update) : base() { updateWorld = update;  cinemaObject = c; fadeMaxTime = time; fadeCurrTime = 0; InitialFadeColor = Color.Black; FinalFadeColor = Color.TransparentBlack; }
+        public FadeIn(Cinema c) : base() { cinemaObject = c; fadeCurrTime = 0; InitialFadeColor = Color.Black; FinalFadeColor = Color.Transparent; }
+        public FadeIn(Cinema c, float time) : base() { cinemaObject = c; fadeMaxTime = time; fadeCurrTime = 0; InitialFadeColor = Color.Black; FinalFadeColor = Color.Transparent; }
+        public FadeIn(Cinema c, float time, bool update) : base() { updateWorld = update;  cinemaObject = c; fadeMaxTime = time; fadeCurrTime = 0; InitialFadeColor = Color.Black; FinalFadeColor = Color.Transparent; }
 
         public void SetTimer(float time) { fadeMaxTime = time; fadeCurrTime = 0; }
 

@@ -189,7 +189,7 @@ namespace sleep
 							particleEmitter.Particles[i].Position = camera.TransformBack(particleEmitter.Particles[i].Position);
 						}
 			}
-			spriteBatch.Begin();
+			spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 			// Culling happens after particles are drawn, so blood stays visible even when the body
 			// is off screen.
 			if(!IsVisible || !camera.IsObjectVisible(BoundingRect)) return;

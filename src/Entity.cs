@@ -556,7 +556,7 @@ namespace sleep
                 e.Particles[i].Position = camera.TransformBack(e.Particles[i].Position);
             }
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
         }
         public void LoadParticleTexture(Emitter e, ContentManager cm, string filePath)
         {

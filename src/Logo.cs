@@ -24,7 +24,7 @@ namespace sleep
 			
 			logo = game.Content.Load<Texture2D>("Overlays/sleep_title");
 			logoPosition = new Vector2(450,100);
-			renderLogoColor = Color.TransparentWhite;
+			renderLogoColor = new Color(255, 255, 255, 0);
 		}
 		
 		public override void Update (GameTime gameTime, SleepGame game)

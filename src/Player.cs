@@ -543,7 +543,7 @@ namespace sleep
         private void UpdateInput(GameTime gameTime)
         {
             //Depending on who moves first, reset the Move String.
-            if (gameTime.TotalRealTime - playerMoveTimes > MoveTimeOut)
+            if (gameTime.TotalGameTime - playerMoveTimes > MoveTimeOut)
                 playerMoves = null;
 
             // Read the input.
@@ -563,7 +563,7 @@ namespace sleep
                     MoveAcceleration = info.RunSpeed;
                 }
 
-                playerMoveTimes = gameTime.TotalRealTime;
+                playerMoveTimes = gameTime.TotalGameTime;
             }
         }
 
@@ -1245,7 +1245,7 @@ namespace sleep
                 trail.Particles[i].Position = camera.TransformBack(trail.Particles[i].Position);
             }
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // In pixel mode only the particle trail stands in for the hero, so the sprite is not
             // drawn.

@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -228,7 +227,7 @@ namespace sleep
         {
             // TransparentBlack is the default for a Color field, so a room whose key left pixel 0
             // black does not clear the screen here.
-            if (BgColor != Color.TransparentBlack)
+            if (BgColor != Color.Transparent)
             {
                 graphics.GraphicsDevice.Clear(BgColor);
             }
@@ -274,7 +273,7 @@ namespace sleep
                 particleRenderer.RenderEffect(weatherEffect);
             }
             particleRenderer.RenderEmitter(backgroundParticles);
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
         }
 
         public void OnEnter()
@@ -334,7 +333,7 @@ namespace sleep
                 e.Particles[i].Position = camera.TransformBack(e.Particles[i].Position);
             }
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
         }
 
         public Color[] GetCollisionData(Rectangle entityBounds)

@@ -341,7 +341,7 @@ namespace sleep
         {
             // One sprite batch holds world, state overlay, fade and HUD, so later draws sit on
             // top: the fade covers the world but not the HUD.
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             zoneManager.Draw(graphics, gameTime, spriteBatch, camera);
 
@@ -514,18 +514,18 @@ namespace sleep
             hud.SetThoughtText(value);
         }
 
-        public void SetThoughtTextColor(Microsoft.Xna.Framework.Graphics.Color color)
+        public void SetThoughtTextColor(Color color)
         {
             hud.SetThoughtTextColor(color);
         }
 
-        public void SetThoughtText(string value, Microsoft.Xna.Framework.Graphics.Color color)
+        public void SetThoughtText(string value, Color color)
         {
             SetThoughtTextColor(color);
             SetThoughtText(value);
         }
 
-        public void SetEmoTextColor(Microsoft.Xna.Framework.Graphics.Color color)
+        public void SetEmoTextColor(Color color)
         {
             hud.SetEmoTextColor(color);
         }
@@ -535,7 +535,7 @@ namespace sleep
             hud.SetEmoText(value);
         }
 
-        public void SetEmoText(string value, Microsoft.Xna.Framework.Graphics.Color color)
+        public void SetEmoText(string value, Color color)
         {
             SetEmoTextColor(color);
             SetEmoText(value);
@@ -543,7 +543,7 @@ namespace sleep
 
         // 4/23/2012 DRAW SHADOWED STRING
         private void DrawShadowedString(Microsoft.Xna.Framework.Graphics.SpriteFont font,
-            string value, Vector2 position, Microsoft.Xna.Framework.Graphics.Color color)
+            string value, Vector2 position, Color color)
         {
             // Shadow is drawn first, one pixel down and right in black, so the text covers it.
             spriteBatch.DrawString(font, value, position + new Vector2(1, 1), Color.Black);

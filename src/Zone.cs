@@ -304,7 +304,7 @@ namespace sleep
             }
             else
             {
-                defaultZoneColor = Color.TransparentBlack;
+                defaultZoneColor = Color.Transparent;
             }
             //if foreground is red, we don't render it.
             if (clrs[1] == Color.Red)
