@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+using sleep;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Sleep.Tests
+{
+    /// <summary>
+    /// The real SleepGame, started once and then stepped a frame at a time at 60 frames a second,
+    /// with keys held through MonoGame's own keyboard state.
+    /// </summary>
+    public class TestGame : SleepGame
+    {
+        static readonly MethodInfo setKeys = typeof(Keyboard).GetMethod("SetKeys", BindingFlags.Static | BindingFlags.NonPublic);
+        static readonly TimeSpan frame = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60);
+        TimeSpan total;
+
+        public TestGame()
+        {
+            Hold();
+            RunOneFrame();
+        }
+
+        public void Hold(params Keys[] keys)
+        {
+            setKeys.Invoke(null, new object[] { new List<Keys>(keys) });
+        }
+
+        public void Step(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                total += frame;
+                GameTime time = new GameTime(total, frame);
+                Update(time);
+                Draw(time);
+            }
+        }
+
+        /// <summary>
+        /// Holds the keys for one frame and lets go on the next.
+        /// </summary>
+        public void Tap(params Keys[] keys)
+        {
+            Hold(keys);
+            Step();
+            Hold();
+            Step();
+        }
+
+        /// <summary>
+        /// Steps until the game's state is of the named type, for at most the given frames.
+        /// </summary>
+        public bool StepUntil(Func<bool> done, int maxFrames = 1200)
+        {
+            for (int i = 0; i < maxFrames && !done(); i++)
+                Step();
+            return done();
+        }
+
+        public string StateName { get { return Entity.GetType(CurrentState); } }
+
+        public HUD Hud { get { return (HUD)typeof(SleepGame).GetField("hud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this); } }
+
+        public Player Hero { get { return ReturnPlayer(); } }
+    }
+}
