@@ -277,6 +277,7 @@ namespace sleep
 
             // Status is queried twice per frame; the second branch only runs if the first query
             // did not report Pressed.
+            A.Update(gameTime);
             if (A.Status() == ButtonAction.Pressed)
             {
                 zoneManager.CurrentZone.ToggleFillColor();

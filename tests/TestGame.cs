@@ -11,14 +11,17 @@ using sleep;
 namespace Sleep.Tests
 {
     /// <summary>
-    /// The real SleepGame, started once and then stepped a frame at a time at 60 frames a second,
-    /// with keys held through MonoGame's own keyboard state.
+    /// The real SleepGame, started once and then stepped a frame at a time at 60 updates a second,
+    /// with keys held through MonoGame's own keyboard state. As MonoGame does when drawing is slow,
+    /// it draws every fourth frame with the time of the four.
     /// </summary>
     public class TestGame : SleepGame
     {
         static readonly MethodInfo setKeys = typeof(Keyboard).GetMethod("SetKeys", BindingFlags.Static | BindingFlags.NonPublic);
         static readonly TimeSpan frame = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60);
+        const int FramesPerDraw = 4;
         TimeSpan total;
+        int stepped;
 
         public TestGame()
         {
@@ -36,9 +39,12 @@ namespace Sleep.Tests
             for (int i = 0; i < frames; i++)
             {
                 total += frame;
-                GameTime time = new GameTime(total, frame);
-                Update(time);
-                Draw(time);
+                Update(new GameTime(total, frame));
+                if (++stepped % FramesPerDraw == 0)
+                {
+                    Draw(new GameTime(total, TimeSpan.FromTicks(frame.Ticks * FramesPerDraw)));
+                    GraphicsDevice.Present();
+                }
             }
         }
 
@@ -62,6 +68,7 @@ namespace Sleep.Tests
                 Step();
             return done();
         }
+
 
         public string StateName { get { return Entity.GetType(CurrentState); } }
 
