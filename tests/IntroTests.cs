@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 using sleep;
@@ -18,6 +19,71 @@ namespace Sleep.Tests
                 Assert.EndsWith("with only the keyboard.", game.Hud.thoughtText);
                 game.Tap(Keys.Enter);
                 Assert.True(game.StepUntil(() => game.StateName == "MenuCinema", 10));
+            }
+        }
+
+        [Fact]
+        public void HoldingADrivesTheCarUntilItExplodesThenTheMonologuesPlay()
+        {
+            using (TestGame game = new TestGame())
+            {
+                Assert.True(game.StepUntil(() => game.StateName == "WaitForAnyInput"));
+                game.Tap(Keys.Enter);
+                Assert.True(game.StepUntil(() => game.StateName == "MenuCinema", 10));
+                game.Tap(Keys.Back);
+                Assert.True(game.StepUntil(() => game.StateName == "PauseCinema", 10));
+                game.Step(60);
+                Assert.Equal("PauseCinema", game.StateName);
+                game.Tap(Keys.Enter);
+                Assert.True(game.StepUntil(() => game.StateName == "WaitForSingleInput"));
+                Assert.Equal("Room01", game.Hero.CurrentRoom.roomName);
+                // Without A the car only idles back toward the left edge.
+                game.Step(30);
+                Assert.Equal(800, game.carPosition.X);
+                game.Hold(Keys.Space);
+                Assert.True(game.StepUntil(() => game.StateName == "EyesClose"));
+                Assert.True(game.carPosition.X < -900);
+                Assert.Equal("Room06", game.Hero.CurrentRoom.roomName);
+                game.Hold();
+                Assert.True(game.StepUntil(() => game.StateName == "QuickFade"));
+                game.Step();
+                Assert.True(game.FadeColor.G > 100 && game.FadeColor.R == 0);
+                Assert.True(game.StepUntil(() => game.StateName == "WaitForFaceButtonInput", 3000));
+                Assert.EndsWith("Something please happen...", game.Hud.thoughtText);
+            }
+        }
+
+        [Fact]
+        public void EachFaceButtonIsDiscoveredOnceThenTheHubIsQueued()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.PlayIntroToFaceButtons();
+                game.Tap(Keys.J);
+                Assert.Equal("Room06", game.Hero.CurrentRoom.roomName);
+                Assert.True(game.FadeColor.B > 200 && game.FadeColor.R == 0 && game.FadeColor.G == 0);
+                Assert.True(game.StepUntil(() => game.StateName == "DiscoverButtons"));
+                string[] words = { "escape", "hug", "hurt", "help" };
+                Keys[] keys = { Keys.Space, Keys.L, Keys.J, Keys.I };
+                for (int i = 0; i < keys.Length; i++)
+                {
+                    // Input counts once the fade to black has finished.
+                    Assert.True(game.StepUntil(() => game.FadeColor == Color.Black));
+                    game.Step();
+                    game.Tap(keys[i]);
+                    Assert.Equal(words[i], game.Hud.emoText);
+                    Assert.Equal("Monologue", game.StateName);
+                    Assert.True(game.StepUntil(() => game.StateName == "DiscoverButtons"));
+                    if (i == 0)
+                    {
+                        // A second press of a found button only shows its word again.
+                        Assert.True(game.StepUntil(() => game.FadeColor == Color.Black));
+                        game.Step();
+                        game.Tap(keys[0]);
+                        Assert.Equal("DiscoverButtons", game.StateName);
+                    }
+                }
+                Assert.True(game.StepUntil(() => game.StateName == "Branch", 2000));
             }
         }
     }

@@ -70,6 +70,34 @@ namespace Sleep.Tests
         }
 
 
+        /// <summary>
+        /// Plays the intro as a keyboard player does, up to "Something please happen...".
+        /// </summary>
+        public void PlayIntroToFaceButtons()
+        {
+            Assert.True(StepUntil(() => StateName == "WaitForAnyInput"));
+            Tap(Keys.Enter);
+            Assert.True(StepUntil(() => StateName == "MenuCinema", 10));
+            Tap(Keys.Back);
+            Assert.True(StepUntil(() => StateName == "PauseCinema", 10));
+            Tap(Keys.Enter);
+            Assert.True(StepUntil(() => StateName == "WaitForSingleInput"));
+            Hold(Keys.Space);
+            Assert.True(StepUntil(() => StateName == "EyesClose"));
+            Hold();
+            Assert.True(StepUntil(() => StateName == "WaitForFaceButtonInput", 3000));
+        }
+
+        /// <summary>
+        /// Taps a key until the state is of the named type.
+        /// </summary>
+        public bool TapUntil(Keys key, string state, int maxTaps = 40)
+        {
+            for (int i = 0; i < maxTaps && StateName != state; i++)
+                Tap(key);
+            return StateName == state;
+        }
+
         public string StateName { get { return Entity.GetType(CurrentState); } }
 
         public HUD Hud { get { return (HUD)typeof(SleepGame).GetField("hud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this); } }
