@@ -89,6 +89,17 @@ namespace Sleep.Tests
         }
 
         /// <summary>
+        /// Starts play as the end of the hub does: the hero in bed in Home room 0, then gameplay.
+        /// </summary>
+        public void StartPlay()
+        {
+            NextRoom(0);
+            Hero.CurrentState = new InBedState(Hero);
+            cinema.Gameplay();
+            Step();
+        }
+
+        /// <summary>
         /// Taps a key until the state is of the named type.
         /// </summary>
         public bool TapUntil(Keys key, string state, int maxTaps = 40)
