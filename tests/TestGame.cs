@@ -109,6 +109,38 @@ namespace Sleep.Tests
             return StateName == state;
         }
 
+        /// <summary>
+        /// Reads a private field of the game's own objects, from the class that declares it.
+        /// </summary>
+        public static T Get<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null)
+                    return (T)f.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// Starts play and walks out through the bedroom door to the Overworld's first room, as a
+        /// player does.
+        /// </summary>
+        public void EnterOverworld()
+        {
+            StartPlay();
+            Hold(Keys.Space);
+            Assert.True(StepUntil(() => Entity.GetType(Hero.CurrentState) == "JumpState", 120));
+            Hold(Keys.A);
+            Assert.True(StepUntil(() => Hero.Position.X < 110, 300));
+            Hold();
+            Step(20);
+            Tap(Keys.I);
+            Assert.True(StepUntil(() => CurrentState == gameplay && Hero.CurrentRoom.roomName == "Room00"
+                && Get<Zone>(Hero.CurrentRoom, "parent").zoneName == ZoneName.Overworld, 300));
+        }
+
         public string StateName { get { return Entity.GetType(CurrentState); } }
 
         public HUD Hud { get { return (HUD)typeof(SleepGame).GetField("hud", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this); } }
