@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using ProjectMercury.Emitters;
+using Xunit;
+using sleep;
+
+namespace Sleep.Tests
+{
+    public class CombatTests
+    {
+        [Fact]
+        public void EnemiesHurtTheHeroAndTheSlashKillsThemIntoAHealthPickup()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.EnterOverworld();
+                Player hero = game.Hero;
+                hero.Reset(new Vector2(853 + 450, 441));
+                Assert.True(game.StepUntil(() => hero.currentHealth < 100, 400));
+                Assert.Equal(92, hero.currentHealth);
+                Assert.Equal("KnockBackState", Entity.GetType(hero.CurrentState));
+                game.Step();
+                Assert.Equal(Color.Red, hero.sprite.RenderColor);
+                Assert.True(game.StepUntil(() => Entity.GetType(hero.CurrentState) == "IdleState", 120));
+
+                List<Entity> enemies = hero.CurrentRoom.RetrieveRoomEntitys().Where(e => Entity.GetType(e) == "Enemy").ToList();
+                Entity enemy = enemies.OrderBy(e => System.Math.Abs(e.Position.X - hero.Position.X)).First();
+                Assert.True(game.StepUntil(() => Entity.GetType(enemy.CurrentState) == "WalkState", 120));
+
+                // X opens the hurt sphere, which knocks a touching enemy away.
+                hero.Reset(enemy.Position + new Vector2(enemy.Position.X > 1220 ? -40 : 40, 0));
+                game.Hold(Keys.J);
+                game.Step();
+                Assert.Equal("KnockBackState", Entity.GetType(enemy.CurrentState));
+                Assert.Equal("Ouch", game.Hud.emoText);
+                game.Hold();
+                Assert.True(game.StepUntil(() => Entity.GetType(enemy.CurrentState) == "WalkState", 120));
+                // The item scene that a touch on the way may have started has to end first.
+                Assert.True(game.StepUntil(() => game.CurrentState == game.gameplay, 600));
+                game.Step(60);
+
+                // Out of the sphere's reach, letting go of X swings the slash to the side faced.
+                // The side is picked away from the item on the left and the automatic door on the right.
+                bool fromLeft = enemy.Position.X > 1220;
+                hero.Reset(enemy.Position + new Vector2(fromLeft ? -120 : 120, 0));
+                hero.flip = fromLeft ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
+                game.Tap(Keys.J);
+                Assert.False(enemy.IsActive);
+                Assert.Equal("Stop", game.Hud.emoText);
+                Emitter blood = enemy.particleEmitters[0];
+                Assert.True(blood.ActiveCount > 0);
+                PickUp pickUp = TestGame.Get<ItemManager>(TestGame.Get<Zone>(hero.CurrentRoom, "parent"), "im").items.Single(p => p.IsActive);
+
+                hero.Reset(pickUp.Position);
+                Assert.True(game.StepUntil(() => !pickUp.IsActive, 10));
+                Assert.Equal(100, hero.currentHealth);
+            }
+        }
+    }
+}
