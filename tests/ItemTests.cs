@@ -1,0 +1,73 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+using sleep;
+
+namespace Sleep.Tests
+{
+    public class ItemTests
+    {
+        static string State(Entity e) { return Entity.GetType(e.CurrentState); }
+
+        [Fact]
+        public void ItemsGiveTheCatTheDoubleJumpAndTheCatsAttack()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.EnterOverworld();
+                Player hero = game.Hero;
+                CatFamiliar cat = TestGame.Get<CatFamiliar>(hero, "cat");
+                Zone zone = TestGame.Get<Zone>(hero.CurrentRoom, "parent");
+                Assert.False(cat.IsActive);
+
+                // Walking right meets the cat, then the double jump, whose scene holds the world.
+                game.Hold(Keys.D);
+                Assert.True(game.StepUntil(() => cat.IsActive, 120));
+                Assert.True(hero.abilitites.HasSami());
+                Assert.True(game.StepUntil(() => game.StateName == "Wait", 120));
+                game.Hold();
+                Assert.True(game.StepUntil(() => game.StateName == "Thought", 300));
+                Assert.True(game.StepUntil(() => game.Hud.emoText == "It seems like she trusts me a little more now", 300));
+                Assert.True(game.StepUntil(() => game.CurrentState == game.gameplay, 600));
+
+                // The mushroom.
+                Assert.True(TestGame.Get<bool>(zone, "UseFillColor"));
+                game.Hold(Keys.D);
+                Assert.True(game.StepUntil(() => !TestGame.Get<bool>(zone, "UseFillColor"), 120));
+                Assert.Equal("I feel funny", game.Hud.emoText);
+                game.Hold();
+                game.Step(30);
+
+                // The cat follows.
+                game.Hold(Keys.A);
+                game.Step(40);
+                game.Hold();
+                Assert.True(game.StepUntil(() => System.Math.Abs(cat.Position.X - hero.Position.X) < 160, 180));
+
+                // A jump, and once more in the air.
+                game.Hold(Keys.Space);
+                game.Step(10);
+                game.Hold();
+                game.Step(2);
+                game.Hold(Keys.Space);
+                game.Step();
+                Assert.Equal("DoubleJumpState", State(hero));
+                game.Hold();
+                Assert.True(game.StepUntil(() => State(hero) == "IdleState", 180));
+
+                // The cat-attack item in the next room, then Y sends the cat dashing.
+                hero.Reset(new Vector2(853 + 60, 441));
+                game.Hold(Keys.D);
+                Assert.True(game.StepUntil(() => hero.abilitites.HasCatAttack(), 120));
+                game.Hold();
+                Assert.True(game.StepUntil(() => game.CurrentState == game.gameplay, 900));
+                Assert.True(game.StepUntil(() => cat.CurrentState.distance <= 100, 300));
+                game.Tap(Keys.I);
+                Assert.Equal("CatAttackState", State(cat));
+                Assert.True(cat.IsEntityCollidable);
+                Assert.True(game.StepUntil(() => State(cat) != "CatAttackState", 60));
+                Assert.Same(cat.getIdleState(), cat.CurrentState);
+            }
+        }
+    }
+}
