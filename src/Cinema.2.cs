@@ -106,6 +106,7 @@ namespace sleep
 			events.Enqueue (new EyesClose(this,game));
 			events.Enqueue(new QuickFade(this));
 			events.Enqueue(new Wait(this,1f));
+			events.Enqueue(new NextZone(this, ZoneName.Home));
 			events.Enqueue(new NextRoom(this, 0));
 			events.Enqueue(new Wait (this,0.5f));
 			events.Enqueue(new SetEntityNextState(this, p, "InBedState"));
