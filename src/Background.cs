@@ -16,7 +16,7 @@ namespace sleep
         /// <summary>
         /// How many copies a blurred layer is drawn as.
         /// </summary>
-        const int BlurSteps = 3;
+        const int BlurSteps = 2;
         const float ScrollSpeed = 20f;
 
         public Vector2 Position;
@@ -98,7 +98,7 @@ namespace sleep
             {
                 for (int x = 0; x < BlurSteps; x++)
                 {
-                    Vector2 offset = new Vector2(x - BlurSteps / 2, y - BlurSteps / 2) * spread / (BlurSteps / 2);
+                    Vector2 offset = (new Vector2(x, y) / (BlurSteps - 1) * 2 - Vector2.One) * spread;
                     Color weighted = renderColor;
                     weighted.A = (byte)(renderColor.A / (float)++drawn);
                     spriteBatch.Draw(layer, screen + offset, weighted);
