@@ -279,6 +279,8 @@ namespace sleep
         public void OnEnter()
         {
             isActive = true;
+            // A room faded out when the hero fell asleep in it shows again when he comes back.
+            SetRenderColor(Color.White);
             foreach (Entity e in entitys)
             {
                 Type type = e.GetType();

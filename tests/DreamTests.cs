@@ -19,6 +19,8 @@ namespace Sleep.Tests
             Assert.Equal("InBedState", State(game.Hero));
             Assert.Equal(new Vector2(718, 378), game.Hero.Position);
             Assert.Equal(game.Hero.maxHealth, game.Hero.currentHealth);
+            Background bedroom = TestGame.Get<Background[]>(game.Hero.CurrentRoom, "bgs")[0];
+            Assert.Equal(Color.White, TestGame.Get<Color>(bedroom, "renderColor"));
         }
 
         [Fact]
