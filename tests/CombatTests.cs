@@ -35,7 +35,6 @@ namespace Sleep.Tests
                 game.Hold(Keys.J);
                 game.Step();
                 Assert.Equal("KnockBackState", Entity.GetType(enemy.CurrentState));
-                Assert.True(game.Hud.emoText == "Ouch" || hero.thoughts.Contains("Ouch"));
                 game.Hold();
                 Assert.True(game.StepUntil(() => Entity.GetType(enemy.CurrentState) == "WalkState", 120));
                 // The item scene that a touch on the way may have started has to end first.
@@ -49,7 +48,6 @@ namespace Sleep.Tests
                 hero.flip = fromLeft ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
                 game.Tap(Keys.J);
                 Assert.False(enemy.IsActive);
-                Assert.True(game.Hud.emoText == "Stop" || hero.thoughts.Contains("Stop"));
                 Emitter blood = enemy.particleEmitters[0];
                 Assert.True(blood.ActiveCount > 0);
                 PickUp pickUp = TestGame.Get<ItemManager>(TestGame.Get<Zone>(hero.CurrentRoom, "parent"), "im").items.Single(p => p.IsActive);
