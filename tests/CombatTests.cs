@@ -50,7 +50,9 @@ namespace Sleep.Tests
                 Assert.False(enemy.IsActive);
                 Emitter blood = enemy.particleEmitters[0];
                 Assert.True(blood.ActiveCount > 0);
-                PickUp pickUp = TestGame.Get<ItemManager>(TestGame.Get<Zone>(hero.CurrentRoom, "parent"), "im").items.Single(p => p.IsActive);
+                // The sphere's own slash may have felled the other enemy too: take the pickup here.
+                PickUp pickUp = TestGame.Get<ItemManager>(TestGame.Get<Zone>(hero.CurrentRoom, "parent"), "im").items
+                    .Where(p => p.IsActive).OrderBy(p => Vector2.Distance(p.Position, hero.Position)).First();
 
                 hero.Reset(pickUp.Position);
                 Assert.True(game.StepUntil(() => !pickUp.IsActive, 10));
