@@ -23,7 +23,6 @@ namespace sleep
         public Texture2D CollisionLayer;
         public Texture2D[] BackgroundLayers;
         private Texture2D foreground;
-        private int pack, center, edge;
         private Color renderColor = Color.White;
         private Vector2 blur = Vector2.Zero;
         private bool drawCollision;
@@ -37,9 +36,6 @@ namespace sleep
         public Background(ContentManager cm, Vector2 position, string colourName, int pack, int center, int edge, string roomPath)
         {
             Position = position;
-            this.pack = pack;
-            this.center = center;
-            this.edge = edge;
             string path = roomPath + colourName + "/";
             CollisionLayer = cm.Load<Texture2D>(path + "collision");
             BackgroundLayers = new Texture2D[] { cm.Load<Texture2D>(path + "background") };

@@ -14,7 +14,6 @@ namespace sleep
         public bool coolDownActive;
         public float coolDownTimer;
         public int eventNumber;
-        protected int triggerNumber;
 
         public Trigger(Room rm, Vector2 pos, int trigNum)
         {
@@ -24,7 +23,6 @@ namespace sleep
             IsEntityCollidable = true;
             CurrentRoom = rm;
             Position = pos;
-            triggerNumber = trigNum;
         }
 
         public override Color[] GetPixelData()
