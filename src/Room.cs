@@ -841,7 +841,7 @@ namespace sleep
                     Term = 2,
                     EmitBothWays = false,
                     Name = "TestEmitter",
-                    BlendMode = BlendMode.Additive,
+                    BlendMode = BlendMode.Alpha,
                     ReleaseColour = Color.Black.ToVector3(),
                     ReleaseQuantity = 20,
                     ReleaseRotation = new VariableFloat
