@@ -14,7 +14,7 @@ namespace sleep
         const int CellWidth = 853;
         const int CellHeight = 480;
         /// <summary>
-        /// How many copies a blurred layer is drawn as.
+        /// How many copies a blurred layer is drawn as along each side (2 gives a 2x2 grid).
         /// </summary>
         const int BlurSteps = 2;
         const float ScrollSpeed = 20f;
@@ -50,7 +50,7 @@ namespace sleep
         public void DrawBackground(GameTime gameTime, SpriteBatch spriteBatch, Camera2D camera)
         {
             for (int i = 0; i < BackgroundLayers.Length; i++)
-                DrawLayer(spriteBatch, BackgroundLayers[i], camera.Transform(Position));
+                DrawLayer(spriteBatch, BackgroundLayers[i], camera.Transform(Position), null);
             if (drawCollision)
                 spriteBatch.Draw(CollisionLayer, camera.Transform(Position), Color.White);
         }
@@ -65,8 +65,8 @@ namespace sleep
             for (int i = 0; i < BackgroundLayers.Length; i++)
             {
                 Texture2D layer = BackgroundLayers[i];
-                spriteBatch.Draw(layer, screen + new Vector2(split, 0), new Rectangle(0, 0, layer.Width - split, layer.Height), renderColor);
-                spriteBatch.Draw(layer, screen, new Rectangle(layer.Width - split, 0, split, layer.Height), renderColor);
+                DrawLayer(spriteBatch, layer, screen + new Vector2(split, 0), new Rectangle(0, 0, layer.Width - split, layer.Height));
+                DrawLayer(spriteBatch, layer, screen, new Rectangle(layer.Width - split, 0, split, layer.Height));
             }
             if (drawCollision)
                 spriteBatch.Draw(CollisionLayer, screen, Color.White);
@@ -74,18 +74,18 @@ namespace sleep
 
         public void DrawForeground(GameTime gameTime, SpriteBatch spriteBatch, Camera2D camera)
         {
-            DrawLayer(spriteBatch, foreground, camera.Transform(Position));
+            DrawLayer(spriteBatch, foreground, camera.Transform(Position), null);
         }
 
         /// <summary>
         /// A blurred layer is drawn as a grid of copies spread over a quarter of the blur, each
-        /// weighted so that together they average.
+        /// weighted so that together they average. A source rectangle draws only that part.
         /// </summary>
-        private void DrawLayer(SpriteBatch spriteBatch, Texture2D layer, Vector2 screen)
+        private void DrawLayer(SpriteBatch spriteBatch, Texture2D layer, Vector2 screen, Rectangle? source)
         {
             if (blur.X <= 0)
             {
-                spriteBatch.Draw(layer, screen, renderColor);
+                spriteBatch.Draw(layer, screen, source, renderColor);
                 return;
             }
             float spread = blur.X / 4f;
@@ -97,7 +97,7 @@ namespace sleep
                     Vector2 offset = (new Vector2(x, y) / (BlurSteps - 1) * 2 - Vector2.One) * spread;
                     Color weighted = renderColor;
                     weighted.A = (byte)(renderColor.A / (float)++drawn);
-                    spriteBatch.Draw(layer, screen + offset, weighted);
+                    spriteBatch.Draw(layer, screen + offset, source, weighted);
                 }
             }
         }

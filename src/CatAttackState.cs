@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 
 namespace sleep
@@ -9,6 +10,7 @@ namespace sleep
     public class CatAttackState : CatState
     {
         private LinearAttackState dash;
+        private TimeSpan lastUpdate;
 
         public CatAttackState(CatFamiliar c) : base(c)
         {
@@ -17,6 +19,11 @@ namespace sleep
 
         public override void Update(GameTime gameTime)
         {
+            // An update that does not follow the last one is a new attack: a hit may have cut the
+            // last dash short, so a new dash starts along the target's facing.
+            if (gameTime.TotalGameTime - gameTime.ElapsedGameTime != lastUpdate)
+                dash = new LinearAttackState(cat);
+            lastUpdate = gameTime.TotalGameTime;
             base.Update(gameTime);
             dash.Update(gameTime);
             // The dash is collidable only while it lasts, so losing collision marks its end.

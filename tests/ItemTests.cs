@@ -1,4 +1,6 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 using sleep;
@@ -67,6 +69,26 @@ namespace Sleep.Tests
                 Assert.True(cat.IsEntityCollidable);
                 Assert.True(game.StepUntil(() => State(cat) != "CatAttackState", 60));
                 Assert.Same(cat.getIdleState(), cat.CurrentState);
+
+                // A dash into an enemy ends at the hit. After the hero turns round, Y starts a
+                // new dash the way he now faces, for the whole 600 ms.
+                Entity enemy = hero.CurrentRoom.RetrieveRoomEntitys().Where(e => Entity.GetType(e) == "Enemy" && e.IsActive)
+                    .OrderBy(e => System.Math.Abs(e.Position.X - hero.Position.X)).First();
+                hero.Reset(enemy.Position - new Vector2(120, 0));
+                cat.Reset(enemy.Position - new Vector2(60, 0));
+                hero.flip = SpriteEffects.FlipHorizontally;
+                int health = enemy.currentHealth;
+                game.Tap(Keys.I);
+                Assert.True(game.StepUntil(() => enemy.currentHealth < health, 20));
+                Assert.NotEqual("CatAttackState", State(cat));
+                game.Hold(Keys.A);
+                Assert.True(game.StepUntil(() => hero.flip == SpriteEffects.None, 8));
+                game.Hold();
+                float start = cat.Position.X;
+                game.Tap(Keys.I);
+                game.Step(32);
+                Assert.Equal("CatAttackState", State(cat));
+                Assert.InRange(cat.Position.X, start - 7 * 36, start - 7 * 32);
             }
         }
     }
