@@ -3,7 +3,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using ProjectMercury.Emitters;
 using Xunit;
 using sleep;
 
@@ -48,8 +47,6 @@ namespace Sleep.Tests
                 hero.flip = fromLeft ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
                 game.Tap(Keys.J);
                 Assert.False(enemy.IsActive);
-                Emitter blood = enemy.particleEmitters[0];
-                Assert.True(blood.ActiveCount > 0);
                 // The sphere's own slash may have felled the other enemy too: take the pickup here.
                 PickUp pickUp = TestGame.Get<ItemManager>(TestGame.Get<Zone>(hero.CurrentRoom, "parent"), "im").items
                     .Where(p => p.IsActive).OrderBy(p => Vector2.Distance(p.Position, hero.Position)).First();

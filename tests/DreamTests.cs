@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -91,19 +92,25 @@ namespace Sleep.Tests
             {
                 game.EnterOverworld();
                 Player hero = game.Hero;
+                Trigger trigger = hero.CurrentRoom.RetrieveRoomEntitys().OfType<InternalTrigger>().First();
                 hero.Reset(new Vector2(560, 441));
                 game.Step(30);
-                hero.AddThought("");
                 game.Hud.SetEmoText("");
                 game.Hold(Keys.D);
+                Assert.True(game.StepUntil(() => trigger.coolDownTimer > 0, 60));
+                game.Hold();
+                Vector2 onTrigger = hero.Position;
                 Assert.True(game.StepUntil(() => game.Hud.emoText == "Time to play outside!", 60));
+
+                // Back on it within the 5 s cooldown, the hero is not told again; after it, he is.
                 game.Hold(Keys.A);
                 game.Step(20);
-                game.Hud.SetEmoText("");
-                game.Hold(Keys.D);
-                game.Step(20);
                 game.Hold();
+                game.Hud.SetEmoText("");
+                hero.Reset(onTrigger);
+                game.Step(60);
                 Assert.Equal("", game.Hud.emoText);
+                Assert.True(game.StepUntil(() => game.Hud.emoText == "Time to play outside!", 300));
 
                 // The event trigger in the Overworld's start room.
                 game.NextRoom(2);

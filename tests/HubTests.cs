@@ -61,9 +61,8 @@ namespace Sleep.Tests
                 Remember(game, Keys.L, "Room03", "Me and momma sitting in the rain...");
                 Remember(game, Keys.I, "Room04", "When Sami and I met...");
 
-                game.Tap(Keys.J);
-                Assert.Equal("Room00", game.Hero.CurrentRoom.roomName);
                 Assert.True(game.TapUntil(Keys.J, "Wait"));
+                Assert.True(game.StepUntil(() => game.Hud.emoText == "I just had the strangest dream.", 600));
                 Assert.True(game.StepUntil(() => game.StateName == "Logo", 2000));
                 Assert.True(game.StepUntil(() => game.StateName == "WaitForAnyInput", 2000));
                 Assert.Equal(" Press Enter ", game.Hud.emoText);

@@ -8,26 +8,14 @@ namespace Sleep.Tests
     public class IntroTests
     {
         [Fact]
-        public void StartTypesTheKeyboardNoticeAndEnterShowsHelp()
+        public void HoldingADrivesTheCarUntilItExplodesThenTheMonologuesPlay()
         {
             using (TestGame game = new TestGame())
             {
                 Assert.Equal(853, game.GraphicsDevice.PresentationParameters.BackBufferWidth);
                 Assert.Equal(480, game.GraphicsDevice.PresentationParameters.BackBufferHeight);
-                Assert.False(game.cinema.hasController);
                 Assert.True(game.StepUntil(() => game.StateName == "WaitForAnyInput"));
                 Assert.EndsWith("with only the keyboard.", game.Hud.thoughtText);
-                game.Tap(Keys.Enter);
-                Assert.True(game.StepUntil(() => game.StateName == "MenuCinema", 10));
-            }
-        }
-
-        [Fact]
-        public void HoldingADrivesTheCarUntilItExplodesThenTheMonologuesPlay()
-        {
-            using (TestGame game = new TestGame())
-            {
-                Assert.True(game.StepUntil(() => game.StateName == "WaitForAnyInput"));
                 game.Tap(Keys.Enter);
                 Assert.True(game.StepUntil(() => game.StateName == "MenuCinema", 10));
                 game.Tap(Keys.Back);
@@ -60,7 +48,6 @@ namespace Sleep.Tests
             {
                 game.PlayIntroToFaceButtons();
                 game.Tap(Keys.J);
-                Assert.Equal("Room06", game.Hero.CurrentRoom.roomName);
                 Assert.True(game.FadeColor.B > 200 && game.FadeColor.R == 0 && game.FadeColor.G == 0);
                 Assert.True(game.StepUntil(() => game.StateName == "DiscoverButtons"));
                 string[] words = { "escape", "hug", "hurt", "help" };

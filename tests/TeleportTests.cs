@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using ProjectMercury.Emitters;
 using Xunit;
 using sleep;
 
@@ -23,10 +22,11 @@ namespace Sleep.Tests
                 game.Hold();
                 Assert.True(hero.Position.X > point.X + 50);
 
+                // The well stands where the hero left from.
+                Vector2 left = hero.Position;
                 game.Tap(Keys.E);
                 Assert.InRange(hero.Position.X, point.X - 2, point.X + 2);
-                Emitter well = TestGame.Get<TextureEmitter>(TestGame.Get<GravityWell>(hero, "gravWell"), "textureEmitter");
-                Assert.True(well.ActiveCount > 0);
+                Assert.InRange(TestGame.Get<GravityWell>(hero, "gravWell").Position.X, left.X - 2, left.X + 2);
 
                 game.Hold(Keys.LeftShift);
                 game.Step(10);
@@ -35,7 +35,7 @@ namespace Sleep.Tests
                 game.Hold();
                 game.Step();
                 Assert.False(TestGame.Get<bool>(hero, "pixelMode"));
-                Assert.True(TestGame.Get<TextureEmitter>(hero, "trail").ActiveCount > 0);
+                Assert.Equal(Color.White, hero.sprite.RenderColor);
             }
         }
     }

@@ -95,6 +95,8 @@ namespace Sleep.Tests
         {
             NextRoom(0);
             Hero.CurrentState = new InBedState(Hero);
+            // Logo starts the theme before play, and the song decides whether the hero may sleep.
+            PlaySong("theme");
             cinema.Gameplay();
             Step();
         }
@@ -136,7 +138,10 @@ namespace Sleep.Tests
             Assert.True(StepUntil(() => Hero.Position.X < 110, 300));
             Hold();
             Step(20);
+            // Standing at the door does nothing until Y is pressed.
+            Assert.Same(gameplay, CurrentState);
             Tap(Keys.I);
+            Assert.Equal("FadeOut", StateName);
             Assert.True(StepUntil(() => CurrentState == gameplay && Hero.CurrentRoom.roomName == "Room00"
                 && Get<Zone>(Hero.CurrentRoom, "parent").zoneName == ZoneName.Overworld, 300));
         }
