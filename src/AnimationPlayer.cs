@@ -158,9 +158,9 @@ namespace sleep
                     // advance the frame index, but dont loop it
                     frameIndex = Math.Min(frameIndex + 1, CurrentAnimation.FrameCount - 1);
 
-                    // With 5 frames, complete becomes true once the index reaches 3. It stays true
-                    // until ResetAnimation, and looping animations never set it.
-                    if (frameIndex + 1 >= CurrentAnimation.FrameCount - 1)
+                    // With 5 frames, complete becomes true once the index reaches 4, the last frame.
+                    // It stays true until ResetAnimation, and looping animations never set it.
+                    if (frameIndex >= CurrentAnimation.FrameCount - 1)
                         complete = true;
                 }
             }

@@ -67,8 +67,8 @@ namespace sleep
 
         ButtonAction HandleInput(GameTime gameTime, Buttons b)
         {
-            // Always reads player one's pad.
-            if (GamePad.GetState(PlayerIndex.One).IsButtonDown(theButton))
+            // Reads the pad of the stored player index.
+            if (GamePad.GetState(index).IsButtonDown(theButton))
             {
                 isPressed = true;
             }

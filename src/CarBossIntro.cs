@@ -94,6 +94,8 @@ namespace sleep
                 return;
             game.carPosition.X = -1000;
             game.carPosition.Y = -100;
+            counter = 0;
+            incrementor = 1;
             
             entered = true;
         }

@@ -37,7 +37,7 @@ namespace sleep
             LoadContent(cm);
             info = new CatMovementInfo();
             // Must run after LoadContent, because Reset plays defaultAnimation on the sprite.
-            Reset(Vector2.Zero);
+            Reset(position);
             SetCurrentRoom(room);
         }
 
@@ -152,11 +152,11 @@ namespace sleep
         private void DecideCurrentAnimation(GameTime gameTime)
         {
             string state = GetType(CurrentState);
-            if (state == "IdleState")
+            if (state == "IdleState" || state == "CatIdleState")
             {
                 sprite.PlayAnimation(idleAnimation);
             }
-            else if (state == "WalkState")
+            else if (state == "WalkState" || state == "CatFollowState")
             {
 
                 sprite.PlayAnimation(walkAnimation);

@@ -140,10 +140,9 @@ namespace sleep
             // Clears any fade left by an earlier step, so the eyes are seen unobscured.
             game.FadeColor = Color.Transparent;
 
-            // The post-increment plays the current index and then moves on, so a finished set is
-            // replayed once before the next one starts.
+            // A finished set moves the index on first, so the next set starts at once.
             if (sprite.CurrentAnimationIsComplete() && animationCounter < animationSet.Length - 1)
-                sprite.PlayAnimation(animationSet[animationCounter++]);
+                sprite.PlayAnimation(animationSet[++animationCounter]);
             else
                 sprite.PlayAnimation(animationSet[animationCounter]);
 

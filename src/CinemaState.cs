@@ -422,10 +422,9 @@ namespace sleep
 
         public override void Update(GameTime gameTime, SleepGame game)
         {
-            // Post-increment replays the current strip and then moves the index on, so each strip
-            // after the first takes two passes to advance.
+            // A finished strip moves the index on first, so the next strip starts at once.
             if (sprite.CurrentAnimationIsComplete() && animationCounter < animationSet.Length -1)
-                sprite.PlayAnimation(animationSet[animationCounter++]);
+                sprite.PlayAnimation(animationSet[++animationCounter]);
             else
                 sprite.PlayAnimation(animationSet[animationCounter]);
             

@@ -92,6 +92,7 @@ namespace sleep
 			ScaleModifier scaleMod = new ScaleModifier();
 			scaleMod.InitialScale = (float)blood.ReleaseScale;
 			scaleMod.UltimateScale = 0.05f;
+			blood.Modifiers.Add(scaleMod);
 			
 			LinearGravityModifier grav = new LinearGravityModifier();
 			grav.Gravity = new Vector2(0,1000);
@@ -219,7 +220,7 @@ namespace sleep
 			v.Y += deltaY/dist*0.99f;
 			
 			//apply decay to each component that doesnt depend on distance
-			v.X = deltaX*0.04f;
+			v.X *= 0.9f;
 			v.Y *= 0.9f;
 
 			//apply to current Position

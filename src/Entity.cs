@@ -124,6 +124,21 @@ namespace sleep
                                          sprite.CurrentAnimation.FrameHeight);
             }
         }
+        /// <summary>
+        /// Where the pixels of GetPixelData lie: with localBounds set they are the whole frame, so
+        /// the box's offset in the frame is taken back off; otherwise they fill BoundingRect.
+        /// </summary>
+        Rectangle PixelDataRect
+        {
+            get
+            {
+                Rectangle bounds = BoundingRect;
+                if (localBounds.IsEmpty)
+                    return bounds;
+                return new Rectangle(bounds.X - localBounds.X, bounds.Y - localBounds.Y,
+                                     sprite.CurrentFrame.Width, sprite.CurrentFrame.Height);
+            }
+        }
         #endregion
 
         public Entity()
@@ -208,8 +223,12 @@ namespace sleep
             Position += velocity * elapsed;
             Position = new Vector2((float)Math.Round(Position.X), (float)Math.Round(Position.Y));
 
-            
+            // Collision reads this frame's velocity and may change it, so it is handed over first
+            // and read back after.
+            Velocity = velocity;
+            hasHitWall = false;
             HandleWorldCollision();
+            velocity = Velocity;
 
             // If collision pushed the entity back to where it was, the speed on that axis is
             // dropped so it does not keep building up.
@@ -257,7 +276,7 @@ namespace sleep
             // A cheap rectangle test runs first, and the per-pixel alpha test only runs on
             // overlap.
             if (e.IsEntityCollidable && bounds.Intersects(e.BoundingRect) &&
-                    IntersectPixels(bounds, this.GetPixelData(), e.BoundingRect, e.GetPixelData()))
+                    IntersectPixels(this.PixelDataRect, this.GetPixelData(), e.PixelDataRect, e.GetPixelData()))
             {
                 this.DecideEntityCollisionResolution(e);
                 hasCollided = true;
@@ -274,7 +293,7 @@ namespace sleep
             foreach (Entity e in entities)
             {
                 if (e != this && e.IsEntityCollidable && bounds.Intersects(e.BoundingRect)
-                    && IntersectPixels(bounds, this.GetPixelData(), e.BoundingRect, e.GetPixelData()))
+                    && IntersectPixels(this.PixelDataRect, this.GetPixelData(), e.PixelDataRect, e.GetPixelData()))
                 {
                     this.DecideEntityCollisionResolution(e);
                     hasCollided = true;
@@ -339,16 +358,16 @@ namespace sleep
                     }
                     if (data[i] != this.CloudCollisionColor)
                     {
-                        if (tempVector.Y < bounds.Height * .4 && tempVector.X == center.X && up_value < tempVector.Y)
+                        if (tempVector.Y < bounds.Height * .4 && tempVector.X == center.X && up_value < tempVector.Y + 1)
                         {
                             up = true;
-                            up_value = (tempVector.Y);
+                            up_value = (tempVector.Y + 1);
 
                         }
-                        if (tempVector.X < bounds.Width *.5 && tempVector.Y == center.Y && left_value < tempVector.X)
+                        if (tempVector.X < bounds.Width *.5 && tempVector.Y == center.Y && left_value < tempVector.X + 1)
                         {
                             left = true;
-                            left_value = (tempVector.X);
+                            left_value = (tempVector.X + 1);
                         }
                         if (tempVector.X > bounds.Width * .5 && tempVector.Y == center.Y && right_value < (bounds.Width - tempVector.X))
                         {

@@ -27,8 +27,8 @@ namespace sleep
             LoadContent(cm);
             IsActive = false;
             // LoadContent creates gravity, which Reset writes to, so it must run first. Reset sets
-            // IsActive to true, so this constructor leaves the well active.
-            Reset(position, Vector2.Zero);
+            // IsActive to true, so this constructor leaves the well active, pulling toward itself.
+            Reset(position, position);
             this.IsEntityCollidable = true;
             ready = false;
         }
@@ -78,7 +78,6 @@ namespace sleep
         {
             base.Update(gameTime);
             float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
-            textureEmitter.Update(dt);
             // Particles are emitted and updated even while the well is inactive, because this runs
             // before the IsActive check.
             UpdateParticles(gameTime);

@@ -17,8 +17,8 @@ namespace sleep
         {
             renderColor = clr;
             LoadContent(cm);
-            IsActive = false;
             Reset(position,Vector2.Zero);
+            IsActive = false;
             IsEntityCollidable = true;
         }
         public HugSphere(ContentManager cm, Vector2 position, Vector2 vel) : base (cm,position,vel)

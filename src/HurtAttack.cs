@@ -147,17 +147,17 @@ namespace sleep
         }
 
         /// <summary>
-        /// Activating picks the direction, then sets the horizontal hit box, which replaces any
-        /// vertical or diagonal box DecideAnimation chose.
+        /// Activating starts from the horizontal hit box, then picks the direction, whose vertical
+        /// or diagonal box replaces it.
         /// </summary>
         public override void SetActive(bool active)
         {
             if (active == true)
             {
                 IsActive = active;
-                DecideAnimation();
-
                 localBounds = horizontalBounds;
+
+                DecideAnimation();
             }
             if (active == false)
             {
@@ -242,7 +242,7 @@ namespace sleep
             }
             
             // none
-            else if (player.movement == 0 && player.pitch == 0)
+            else if (Math.Abs(player.pitch) < minPitch)
                 {
                     sprite.PlayAnimation(horizontal);
                     localBounds = horizontalBounds;
@@ -256,7 +256,7 @@ namespace sleep
                 }
 
             // UP AND DOWN
-            else if (player.movement == 0 && player.pitch == 1)
+            else if (player.pitch > 0)
             {
                 sprite.PlayAnimation(vertical);
                 localBounds = verticalBounds;
@@ -264,7 +264,7 @@ namespace sleep
                 offset.Y = -80;
                 offset.X = 0;
             }
-            else if (player.movement == 0 && player.pitch == -1)
+            else if (player.pitch < 0)
             {
                 sprite.PlayAnimation(vertical);
                 localBounds = verticalBounds;

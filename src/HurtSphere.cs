@@ -21,8 +21,8 @@ namespace sleep
     {
       renderColor = clr;
       LoadContent( cm );
-      IsActive = false;
       Reset(position, Vector2.Zero);
+      IsActive = false;
       IsEntityCollidable = true;
     }
 

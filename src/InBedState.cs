@@ -88,7 +88,7 @@ namespace sleep
                 return;
 
             //The player is awake but still in the bed
-            if (avatar.JumpButton.Status() >= ButtonAction.Charging)
+            if (avatar.JumpButton.Status() >= ButtonAction.Pressed)
             {
                 CheckPress(avatar.JumpButton);
                 avatar.AddThought("I wanna get up", Color.LimeGreen);
@@ -102,7 +102,7 @@ namespace sleep
                     avatar.CurrentState = new JumpState(avatar);
                 }
             }
-            else if (avatar.HugsButton.Status() >= ButtonAction.Charging)
+            else if (avatar.HugsButton.Status() >= ButtonAction.Pressed)
             {
                 CheckPress(avatar.HugsButton);
                 avatar.AddThought("I want my momma", Color.Red);
@@ -111,7 +111,7 @@ namespace sleep
                     pressCounter = 0;
                 }
             }
-            else if (avatar.HurtButton.Status() >= ButtonAction.Charging)
+            else if (avatar.HurtButton.Status() >= ButtonAction.Pressed)
             {
                 CheckPress(avatar.HurtButton);
                 avatar.AddThought("I should go to sleep", Color.DarkCyan);
@@ -121,7 +121,7 @@ namespace sleep
                     avatar.GoToSleep();
                 }
             }
-            else if (avatar.HelpButton.Status() >= ButtonAction.Charging)
+            else if (avatar.HelpButton.Status() >= ButtonAction.Pressed)
             {
                 CheckPress(avatar.HelpButton);
                 avatar.AddThought("I wanna change tunes", Color.Yellow);
@@ -137,7 +137,7 @@ namespace sleep
         {
             if (pressed.Status() == ButtonAction.Pressed)
             {
-                // Tapping a different button restarts the count at zero, so taps must be
+                // Tapping a different button restarts the count at one, so taps must be
                 // consecutive on one button.
                 if (pressed == lastButtonPressed)
                 {
@@ -145,7 +145,7 @@ namespace sleep
                 }
                 else
                 {
-                    pressCounter = 0;
+                    pressCounter = 1;
                     lastButtonPressed = pressed;
                 }
             }

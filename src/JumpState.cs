@@ -36,6 +36,7 @@ namespace sleep
 		public JumpState(Player p, float maxTime, float upVel) {
 			avatar = p;
 			entity = p; 
+			moveSpeed = entity.info.WalkSpeed;
 			maxJumpTime = maxTime;
 			jumpVelocity=upVel;
 		}
@@ -54,12 +55,12 @@ namespace sleep
 				//if still in jumping interval, continue going up
 				if (0.0f < jumpTime && jumpTime <= maxJumpTime) {
 					velocity.Y = jumpVelocity;
+					entity.Velocity = velocity;
 				}
 				//else stop going up, enter fall state
 				else {
 					JumpEnded();
 				}
-				entity.Velocity = velocity;
 			}
 			else {
 				JumpEnded(); 

@@ -80,6 +80,7 @@ namespace sleep
 
             velocity.X = MathHelper.Clamp(velocity.X, -entity.info.MaxMoveSpeed, entity.info.MaxMoveSpeed);
 
+            entity.PreviousPosition = entity.Position;
             entity.Position += velocity * elapsed;
             // Positions snap to whole pixels. A frame with no pixel change then reads as a
             // collision below.

@@ -51,11 +51,12 @@ namespace sleep
 		
 		
 		/// <summary>
-		/// Timed variant leaves completeText null, so Update cannot reveal text with it.
+		/// Timed variant has no text, so Update shows an empty thought and moves on.
 		/// </summary>
 		public Monologue(Cinema c, float time) {
 			advance = true;
 			cinemaObject = c;
+			completeText = "";
 			stateTimer = TimeSpan.FromSeconds(time);
 		}
 		
@@ -76,10 +77,10 @@ namespace sleep
 			else
 				actualDelay = delay;
 			
-			// One character is revealed per elapsed delay, at most one per frame.
+			// One character is revealed per elapsed delay, at most one per frame. The world
+			// updates on every frame either way.
 			if (counter < actualDelay) {
 				counter += (float)gameTime.ElapsedGameTime.TotalSeconds;
-				return;
 			}
 			else {
 				counter = 0.0f;				

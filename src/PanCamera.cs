@@ -27,6 +27,7 @@ namespace sleep
 			stateTimer = TimeSpan.FromSeconds(time);
 			dest = finalPos;
 			origin = cinemaObject.GetCameraCenterPosition();
+			Calculate();
 		}
 		
 		/// <summary>

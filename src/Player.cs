@@ -300,6 +300,8 @@ namespace sleep
             jumpAnimation = new Animation(PlayerContent.Load<Texture2D>("Sprites/avatar/jump"), 56, 0.1f, false);
             doubleJumpAnimation = new Animation(PlayerContent.Load<Texture2D>("Sprites/avatar/doubleJump"), 49, 0.1f, false);
             knockBackAnimation = new Animation(PlayerContent.Load<Texture2D>("Sprites/avatar/knockBack"), 61, 0.1f, false);
+            dieAnimation = new Animation(PlayerContent.Load<Texture2D>("Sprites/avatar/die"), 42, 0.1f, false);
+            celebrateAnimation = new Animation(PlayerContent.Load<Texture2D>("Sprites/avatar/celebrate"), 42, 0.1f, false);
             pixelAnimation = new Animation(PlayerContent.Load<Texture2D>("Sprites/avatar/pixel_mode"), 18, 0.2f, true);
             awakeAnimation = new Animation(PlayerContent.Load<Texture2D>("Sprites/avatar/awake"), 107, 0.2f, false);
             asleepAnimation = new Animation(PlayerContent.Load<Texture2D>("Sprites/avatar/asleep"), 107, 0.2f, false);
@@ -402,7 +404,7 @@ namespace sleep
             cat.SetCurrentRoom(rm);
             bug.SetCurrentRoom(rm);
             teleportActive = false;
-            Reset(CurrentRoom.Center);            
+            Reset(newPos);
         }
 
         public override void Update(GameTime gameTime, List<Entity> entities)
@@ -421,7 +423,7 @@ namespace sleep
 
             // Knockback and being in bed ignore stick input for this frame, though the state still
             // updates.
-            if (st == "KnockBack" || st == "InBedState")
+            if (st == "KnockBackState" || st == "InBedState")
             {
                 ZeroPlayerMovement();
             }
@@ -732,9 +734,9 @@ namespace sleep
                 TimeSpan time = gameTime.TotalGameTime;
                 time -= TapTimer;
                 // Pressing the same direction again within 300 ms of the last tap doubles the
-                // speed. TapTimer is updated only on the press edge, so holding the key does not
-                // reset the window.
-                if (time.TotalMilliseconds < 300)
+                // speed. Only the press edge is checked and TapTimer is updated only there, so
+                // holding the key neither doubles the speed nor resets the window.
+                if (time.TotalMilliseconds < 300 && DigitalLeft.Status() == ButtonAction.Pressed)
                 {
                     movement *= 2;
                 }
@@ -748,7 +750,7 @@ namespace sleep
                 movement = 1f;
                 TimeSpan time = gameTime.TotalGameTime;
                 time -= TapTimer;
-                if (time.TotalMilliseconds < 300)
+                if (time.TotalMilliseconds < 300 && DigitalRight.Status() == ButtonAction.Pressed)
                 {
                     movement *= 2;
                 }
@@ -1414,9 +1416,9 @@ namespace sleep
         public void ChangeSong()
         {
             songCounter++;
-            // Wraps once the counter reaches Length - 1. With 5 songs the counter steps 2, 3, then
-            // 0, so the last entry, "spirit", is never reached this way.
-            if (songCounter >= songList.Length - 1)
+            // Wraps once the counter passes the last entry. With 5 songs the counter steps 2, 3, 4,
+            // then 0.
+            if (songCounter >= songList.Length)
                 songCounter = 0;
             cinemaObject.AddScene(new NextSong(cinemaObject, songList[songCounter]));
 

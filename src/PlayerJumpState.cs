@@ -37,13 +37,12 @@ namespace sleep
                         // Upward speed falls off quickly. At t/max = 0.01 the factor is 1 - 0.501,
                         // giving -998, and at t/max = 0.5 it is 1 - 0.901, giving about -198.
                         v.Y = -2000.0f * (1 - (float)Math.Pow((jumpTime / maxJumpTime), .150));
-                        
+                        avatar.Velocity = v;
                     }
                     else
                     {
                         JumpEnded();
                     }
-                    avatar.Velocity = v;
                 }
                 else
                 {

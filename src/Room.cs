@@ -99,12 +99,11 @@ namespace sleep
             }
 
             uint bgsize = 0;
-            // First pass only counts non-black cells so the array can be sized exactly. If
-            // toString returns null, the slot is left null, so later loops over bgs would hit that
-            // null entry.
+            // First pass only counts non-black cells that name a background, so the array is
+            // sized exactly and has no null slots.
             for (uint i = 4; i < roomKeyData.Length; i++)
             {
-                if (roomKeyData[i] != Color.Black)
+                if (roomKeyData[i] != Color.Black && ColorToString.toString(roomKeyData[i]) != null)
                 {
                     bgsize++;
                 }

@@ -229,8 +229,11 @@ namespace sleep
 
         private void InitDemoGame()
         {
-            // Restart order matters: the player is parked and made inactive before the room move,
-            // and music, volume, car and blur are put back before the intro is loaded.
+            // Restart order matters: the demo goes back to Home with the bar height it starts with,
+            // the player is parked and made inactive before the room move, and music, volume, car
+            // and blur are put back before the intro is loaded.
+            NextZone(ZoneName.Home);
+            hud.resetBarHeight();
             player.Reset(Vector2.Zero);
             player.IsActive = false;
             RoomTeleport(1);

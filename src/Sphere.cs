@@ -24,8 +24,8 @@ namespace sleep
             renderColor = clr;
             animationSet = new Animation[6];
             LoadContent(cm);
-            IsActive = false;
             Reset(position,Vector2.Zero);
+            IsActive = false;
             IsEntityCollidable = true;
             ready = false;
             // The first SetActive(true) is ignored until this 500 ms cooldown has run out and
@@ -78,7 +78,7 @@ namespace sleep
             if (!IsActive)
             {
                 // The cooldown only counts down while inactive; once ready it stays at zero until
-                // the next activation.
+                // the next activation sets it again.
                 if (!ready)
                 {
                     cooldownTimer -= gameTime.ElapsedGameTime;
@@ -139,8 +139,9 @@ namespace sleep
             {
                 IsActive = active;
                 ready = false;
-                // Starts the 400 ms active window.
+                // Starts the 400 ms active window, and the 500 ms cooldown that follows it.
                 resetTimer(ref activeTimer,400);
+                resetTimer(ref cooldownTimer,500);
             }
             if (!active)
             {

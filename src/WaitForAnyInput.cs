@@ -13,9 +13,13 @@ namespace sleep
     {
         Button expectedButton;
 
+        /// <summary>
+        /// With no button given, the scene waits for Start, as the notice and the ending do.
+        /// </summary>
         public WaitForAnyInput(Cinema c)
         {
             cinemaObject = c;
+            expectedButton = c.controller.Start;
         }
         public WaitForAnyInput(Cinema c, Button button)
         {
@@ -36,8 +40,6 @@ namespace sleep
 
         public override void Update(GameTime gameTime, SleepGame game)
         {
-            // The one-argument constructor sets no button, so expectedButton is null and this call
-            // fails.
             if (expectedButton.Status() == ButtonAction.Pressed)
             {
                 // Raising the flag is done here, just before advancing the scene.

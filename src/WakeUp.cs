@@ -81,7 +81,6 @@ namespace sleep
                 game.fadeEmoText = true;
                 cinemaObject.AdvanceScene();
             }
-            game.UpdateCamera(gameTime);
         }
     }
 }

@@ -210,7 +210,7 @@ namespace sleep
         public bool MoveToNewRoom(int i)
         {
             //if already in chosen room, return
-            if (CurrentRoom == rooms[i])
+            if (i >= 0 && i < rooms.Length && CurrentRoom == rooms[i])
             {
                 return false;
             }
