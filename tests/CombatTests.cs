@@ -56,5 +56,42 @@ namespace Sleep.Tests
                 Assert.Equal(100, hero.currentHealth);
             }
         }
+
+        [Fact]
+        public void TheSphereRestsAfterUseAndTheSlashPlaysWholeWhereTheHeroAims()
+        {
+            using (TestGame game = new TestGame())
+            {
+                game.StartPlay();
+                Player hero = game.Hero;
+                game.Hold(Keys.Space);
+                Assert.True(game.StepUntil(() => Entity.GetType(hero.CurrentState) == "JumpState", 120));
+                game.Hold();
+                Assert.True(game.StepUntil(() => Entity.GetType(hero.CurrentState) == "IdleState", 120));
+                Sphere hurt = TestGame.Get<Sphere>(hero, "hurt");
+                HurtAttack attack = TestGame.Get<HurtAttack>(hero, "attack");
+
+                // The sphere shows for 400 ms, then rests for 500 ms before X opens it again.
+                game.Tap(Keys.J);
+                Assert.True(hurt.IsActive);
+                Assert.True(game.StepUntil(() => !hurt.IsActive, 30));
+                game.Step(2);
+                game.Tap(Keys.J);
+                Assert.False(hurt.IsActive);
+                game.Step(30);
+                game.Tap(Keys.J);
+                Assert.True(hurt.IsActive);
+
+                // The slash plays to its last frame; aimed up, it strikes with the upright box.
+                Assert.True(game.StepUntil(() => attack.IsActive && attack.sprite.FrameIndex == 5, 60));
+                Assert.True(game.StepUntil(() => !attack.IsActive, 10));
+                game.Hold(Keys.W, Keys.J);
+                game.Step();
+                game.Hold(Keys.W);
+                game.Step();
+                Assert.True(attack.IsActive);
+                Assert.Equal(114, attack.localBounds.Height);
+            }
+        }
     }
 }

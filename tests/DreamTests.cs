@@ -120,6 +120,15 @@ namespace Sleep.Tests
                 Assert.True(game.StepUntil(() => game.StateName == "Wait", 120));
                 game.Hold();
                 Assert.True(game.StepUntil(() => game.StateName == "CarBossIntro", 120));
+                // The world goes on during the monologue: the hero, lifted, falls on every frame.
+                Assert.True(game.StepUntil(() => game.StateName == "Monologue", 600));
+                hero.Reset(hero.Position - new Vector2(0, 150));
+                for (int i = 0; i < 4; i++)
+                {
+                    float y = hero.Position.Y;
+                    game.Step();
+                    Assert.True(hero.Position.Y > y);
+                }
                 Assert.True(game.StepUntil(() => game.Hud.thoughtText != null && game.Hud.thoughtText.EndsWith("End of Demo.           "), 3000));
                 Assert.True(game.StepUntil(() => game.CurrentState == game.gameplay, 600));
             }

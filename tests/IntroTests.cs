@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -33,6 +36,16 @@ namespace Sleep.Tests
                 Assert.True(game.carPosition.X < -900);
                 Assert.Equal("Room06", game.Hero.CurrentRoom.roomName);
                 game.Hold();
+                // The eyes close through all six strips in turn.
+                CinemaState eyes = game.CurrentState;
+                Animation[] strips = TestGame.Get<Animation[]>(eyes, "animationSet");
+                List<int> shown = new List<int>();
+                for (int i = 0; i < 600 && game.CurrentState == eyes; i++)
+                {
+                    shown.Add(Array.IndexOf(strips, TestGame.Get<AnimationPlayer>(eyes, "sprite").CurrentAnimation));
+                    game.Step();
+                }
+                Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, shown.Distinct());
                 Assert.True(game.StepUntil(() => game.StateName == "QuickFade"));
                 game.Step();
                 Assert.True(game.FadeColor.G > 100 && game.FadeColor.R == 0);

@@ -69,6 +69,7 @@ namespace Sleep.Tests
                 Assert.True(cat.IsEntityCollidable);
                 Assert.True(game.StepUntil(() => State(cat) != "CatAttackState", 60));
                 Assert.Same(cat.getIdleState(), cat.CurrentState);
+                Assert.Same(cat.idleAnimation, cat.sprite.CurrentAnimation);
 
                 // A dash into an enemy ends at the hit. After the hero turns round, Y starts a
                 // new dash the way he now faces, for the whole 600 ms.

@@ -24,8 +24,11 @@ namespace Sleep.Tests
                 game.Hold();
                 Assert.True(game.StepUntil(() => State(game) == "IdleState", 120));
 
+                // One press held walks: only a second press within 300 ms runs.
                 game.Hold(Keys.A);
-                game.Step(30);
+                game.Step(5);
+                Assert.InRange(game.Hero.Velocity.X, -200, -100);
+                game.Step(25);
                 Assert.Equal("WalkState", State(game));
                 Assert.True(game.Hero.Position.X < 680);
                 game.Hold();
