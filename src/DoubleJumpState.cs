@@ -41,12 +41,12 @@ namespace sleep
         if (0.0f < jumpTime && jumpTime <= maxJumpTime)
         {
           velocity.Y = jumpVelocity;
+          entity.Velocity = velocity;
         }
         else
         {
           JumpEnded();
         }
-        entity.Velocity = velocity;
       }
       else
       {

@@ -1087,7 +1087,10 @@ namespace sleep
                                    (float)Math.Round(Position.X),
                                    (float)Math.Round(Position.Y));
 
+            // Collision may change the velocity, so it is handed over first and read back after.
+            Velocity = v;
             HandleRefinedWorldCollision();
+            v = Velocity;
 
             // If the collision stopped us from moving, reset the velocity to zero
             if (Position.X == PreviousPosition.X)
