@@ -209,11 +209,6 @@ namespace sleep
         //this is suppose to set a current room... so I haven't analyze 
         public bool MoveToNewRoom(int i)
         {
-            //if already in chosen room, return
-            if (i >= 0 && i < rooms.Length && CurrentRoom == rooms[i])
-            {
-                return false;
-            }
             Entity e = Player;
             Room rm;
             if (i >= 0 && i < rooms.Length)
@@ -222,6 +217,11 @@ namespace sleep
             }
             else
                 return false;
+            //if already in chosen room, return
+            if (CurrentRoom == rm)
+            {
+                return false;
+            }
 
             // The room is set before OnEnter so the player already belongs to it.
             e.SetCurrentRoom(rm);
