@@ -1,170 +1,219 @@
-using System.Timers;
+#define TUTORIAL
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace sleep
 {
-    /// <summary>
-    /// Cutscene step that fades the screen to opaque black, optionally starting from a given
-    /// colour, then advances the scene.
-    /// </summary>
-    public class QuickFade : CinemaState
-    {
-        Color initialColor = Color.Transparent;
-        bool updateWorld = true;
+	/// <summary>
+	/// A wrapper/factory class for CinemaStates.  
+	/// </summary>
+	public class Cinema
+	{
+		public bool IsInterruptible;
+		public CinemaState CurrentState;
 
-        public QuickFade(Cinema c)
-        {
-            cinemaObject = c;
-        }
-        public QuickFade(Cinema c, bool update)
-        {
-            cinemaObject = c;
-            updateWorld = update;
-        }
-        public QuickFade(Cinema c, Color clr)
-        {
-            cinemaObject = c;
-            initialColor = clr;
-        }
-        public QuickFade(Cinema c, Color clr, bool update)
-        {
-            cinemaObject = c;
-            initialColor = clr;
-            updateWorld = update;
-        }
+		protected SleepGame game;
+		
+		public Controller controller {
+			get { return game.controller; }
+		}
+		
+		/// <summary>
+		/// Scenes play in order; each scene calls AdvanceScene when it finishes.
+		/// </summary>
+		private Queue<CinemaState> events = new Queue<CinemaState>();
+		
+		public bool hasController = true;
+		
+#region Instantiation
+		public Cinema (SleepGame sleep)
+		{
+			game = sleep;
+		}
+		
+		public Cinema (SleepGame sleep, bool control)
+		{
+			game = sleep;
+			if(!control) {
+				hasController=false;
+			}
+		}
+#endregion
+		public void LoadIntro() {
+			events.Clear();
+			if(!hasController) {
+				// The keyboard notice only plays when no controller is present, before the normal
+				// intro.
+				events.Enqueue(new Monologue(this,0.01f, "This game is designed to be played\n with an xbox 360 controller.\n if you have one to connect,\n  please do so, then restart this demo.\n\nOtherwise, press Enter to play\n with only the keyboard."));
+				events.Enqueue(new WaitForAnyInput(this, controller.Start));
+				events.Enqueue(new Monologue(this,0.01f,""));
+				events.Enqueue(new MenuCinema(this));
+			}
 
-        public override void Update(GameTime gameTime, SleepGame game)
-        {
-            // TransparentBlack doubles as "no start colour", so the given colour is applied once
-            // on the first update only.
-            if (initialColor != Color.Transparent)
-            {
-                game.FadeColor = initialColor;
-                initialColor = Color.Transparent;
-            }
+			events.Enqueue(new PauseCinema(this));
+			events.Enqueue(new FadeIn(this, 3.0f));
+			
+			events.Enqueue(new NextSong(this, "time"));
+	
+			events.Enqueue(new WaitForSingleInput(this, controller.A));
+			
+			events.Enqueue(new EyesClose(this, game));
+			events.Enqueue(new QuickFade(this, Color.Green));
+			events.Enqueue(new QuickFade(this, Color.Yellow));
+			events.Enqueue(new QuickFade(this, Color.Red));
+			events.Enqueue(new QuickFade(this, Color.Blue));
+			events.Enqueue(new Wait(this,1.0f));
 
-            base.Update(gameTime, game);
+			events.Enqueue(new Monologue(this, 0.05f, "Oh my god, what just happened?"));
+			events.Enqueue(new Wait(this,1.0f));
+			events.Enqueue(new Monologue(this, 0.04f, "suddenly i feel weightless.                  \n   No.                  \n      I can't feel anything."));
+			events.Enqueue(new Wait (this,1f));
+			events.Enqueue(new Monologue(this, 0.2f, "fuck.   Am i dead?"));
+			events.Enqueue(new Wait (this,2.0f));
+			events.Enqueue(new Monologue(this, 0.02f, "I'm scared.                        \n   Something please happen..."));
+			events.Enqueue(new WaitForFaceButtonInput(this));
+			events.Enqueue(new Monologue(this, 0.01f, "What was that?                 \n  i thought i felt something."));
+			events.Enqueue (new DiscoverButtons(this,game.ReturnPlayer()));
+			
+			
+			Player player = game.ReturnPlayer();
+			// The player is frozen before the first scene starts so no input moves it during the
+			// intro.
+			player.IsActive=false;
+			
+			AdvanceScene();
+		}
+		
+		public void Gameplay() {
+			events.Clear();
+			AdvanceScene();
+		}
+		
+		public void RoomChange(Door nextRoom) {
+			// Unlike the other sequences this one does not clear the queue, so these scenes play
+			// after any already queued.
+			events.Enqueue(new FadeOut(this,0.1f,false));
+			events.Enqueue(new Wait(this,0.4f));
+			events.Enqueue(new NextRoom(this,nextRoom));
+			events.Enqueue(new FadeIn(this,0.1f,true));	
+			AdvanceScene();
+		}
+		
 
-            UpdateFade(game);
-
-            // Once the fade finishes this is cleared, so the world stops updating even if this
-            // state keeps running.
-            if (!updateWorld)
-                return;
-
-            game.UpdateZone(gameTime);
-            game.UpdateCamera(gameTime);
-        }
-
-        /// <summary>
-        /// Each call raises alpha by 3 and lowers each colour channel by 3, clamped to 0..255; from
-        /// TransparentBlack it takes 85 updates to reach black.
-        /// </summary>
-        private void UpdateFade(SleepGame game)
-        {
-            Color clr = game.FadeColor;
-
-            // The byte would wrap past 255 without this clamp, so the last step snaps to 255.
-            if (clr.A <= 252)
-            {
-                clr.A += 3;
-            }
-            else { clr.A = 255; }
-
-            // Checking before subtracting keeps the byte from wrapping below zero.
-            if (clr.B >= 3)
-            {
-                clr.B -= 3;
-            }
-            else { clr.B = 0; }
-
-            if (clr.G >= 3)
-            {
-                clr.G -= 3;
-            }
-            else { clr.G = 0; }
-
-            if (clr.R >= 3)
-            {
-                clr.R -= 3;
-            }
-            else { clr.R = 0; }
-
-            game.FadeColor = clr;
-
-
-            // Color.Black is reached only when all four channels hit their limits, so the slowest
-            // channel sets the length of the fade.
-            if (clr == Color.Black)
-            {
-                updateWorld = false;
-                cinemaObject.AdvanceScene();
-            }
-        }
-    }
-    /// <summary>
-    /// Cutscene step that plays six eye frames in turn, from eyeClose6 to eyeClose1, then moves to
-    /// a given state or the next scene.
-    /// </summary>
-    public class EyesOpen : CinemaState
-    {
-        Vector2 renderPosition;
-        CinemaState nextState;
-        AnimationPlayer sprite;
-        Animation[] animationSet;
-        int animationCounter;
-
-        public EyesOpen(Cinema c, SleepGame game)
-        {
-            cinemaObject = c;
-            renderPosition = new Vector2(426f, 480f);
-
-            animationSet = new Animation[6];
-            animationSet[0] = new Animation(game.Content.Load<Texture2D>("Menus/eyes/eyeClose6"), 853, 0.05f, false);
-            animationSet[1] = new Animation(game.Content.Load<Texture2D>("Menus/eyes/eyeClose5"), 853, 0.05f, false);
-            animationSet[2] = new Animation(game.Content.Load<Texture2D>("Menus/eyes/eyeClose4"), 853, 0.05f, false);
-            animationSet[3] = new Animation(game.Content.Load<Texture2D>("Menus/eyes/eyeClose3"), 853, 0.05f, false);
-            animationSet[4] = new Animation(game.Content.Load<Texture2D>("Menus/eyes/eyeClose2"), 853, 0.05f, false);
-            animationSet[5] = new Animation(game.Content.Load<Texture2D>("Menus/eyes/eyeClose1"), 853, 0.05f, false);
-            // animationCounter is still 0 here, so the first frame set is eyeClose6.
-            sprite.PlayAnimation(animationSet[animationCounter]);
-        }
-        public EyesOpen(Cinema c, SleepGame game, CinemaState nxt) : this(c, game)
-        {
-            nextState = nxt;
-        }
-
-        public override void Update(GameTime gameTime, SleepGame game)
-        {
-            // Clears any fade left by an earlier step, so the eyes are seen unobscured.
-            game.FadeColor = Color.Transparent;
-
-            // A finished set moves the index on first, so the next set starts at once.
-            if (sprite.CurrentAnimationIsComplete() && animationCounter < animationSet.Length - 1)
-                sprite.PlayAnimation(animationSet[++animationCounter]);
-            else
-                sprite.PlayAnimation(animationSet[animationCounter]);
-
-            // Only the last set finishing ends this step; a given next state takes the place of
-            // advancing the scene.
-            if (animationCounter == animationSet.Length - 1 && sprite.CurrentAnimationIsComplete())
-            {
-                if (nextState != null)
-                    game.CurrentState = nextState;
-                else
-                    cinemaObject.AdvanceScene();
-
-            }
-
-
-            game.UpdateCamera(gameTime);
-        }
-
-        public override void Draw(SleepGame game, GraphicsDeviceManager graphics, GameTime gameTime, SpriteBatch spriteBatch, Camera2D camera)
-        {
-            sprite.Draw(gameTime, spriteBatch, renderPosition, SpriteEffects.None);
-            base.Draw(game, graphics, gameTime, spriteBatch, camera);
-        }
-    }
+		public void Death(Player p) {
+			events.Clear();
+			events.Enqueue (new EyesClose(this,game));
+			events.Enqueue(new QuickFade(this));
+			events.Enqueue(new Wait(this,1f));
+			events.Enqueue(new NextZone(this, ZoneName.Home));
+			events.Enqueue(new NextRoom(this, 0));
+			events.Enqueue(new Wait (this,0.5f));
+			events.Enqueue(new SetEntityNextState(this, p, "InBedState"));
+			events.Enqueue(new Wait(this, 0.5f));
+			events.Enqueue(new EyesOpen(this, game));
+			// Room colour and alpha are reset at once, before the queued scenes run.
+			p.CurrentRoom.SetRenderColor(Color.White);
+			p.CurrentRoom.SetAlpha(255);
+			AdvanceScene();
+		}
+		
+		public void GoToSleep(ZoneName zone) {
+			events.Clear();
+			events.Enqueue(new Wait(this,5f));
+			events.Enqueue(new QuickFade(this));
+			events.Enqueue(new NextZone(this, zone));
+			events.Enqueue(new Wait(this,1f));
+			events.Enqueue(new FadeIn(this, 1f));
+			AdvanceScene();
+		}
+		
+		public void GoToSleep(Dream dream) {
+			Player player = game.ReturnPlayer();
+			events.Clear();
+			events.Enqueue(new Wait(this,5f));
+			events.Enqueue(new QuickFade(this));
+			events.Enqueue(new NextZone(this, dream.zone));
+			events.Enqueue(new NextRoom(this, dream.room));
+			events.Enqueue(new Wait(this,1f));
+			events.Enqueue(new FadeIn(this, 1f));
+			events.Enqueue(new SetEntityNextState(this,player,new IdleState(player)));
+			AdvanceScene();
+			
+			//PLAY DREAM SOUND
+			game.dreamFade.Play();
+		}
+		
+		public void CarBoss() {
+			Player player = game.ReturnPlayer();
+			events.Clear();
+			events.Enqueue(new Wait(this,1f));
+			events.Enqueue (new NextSong(this,"time"));
+			events.Enqueue(new SetEntityNextState(this, player, new IdleState(player)));
+			
+			events.Enqueue(new CarBossIntro(this,controller.A));
+			events.Enqueue(new EyesClose(this,game, new Wait(this,2f)));
+			events.Enqueue(new Monologue(this,0.05f,"What's going on?     \n    I know you're still here       \n        Please help me."));
+			events.Enqueue(new Wait(this,2f));
+			events.Enqueue(new EyesClose(this, game, new Monologue(this,0.05f,"\n\n\n\n\n\n                              End of Demo.           ")));
+			events.Enqueue(new Wait(this,3f));
+			AdvanceScene();
+		}
+		
+		public void AquireCatAbility() {
+			events.Clear();
+			events.Enqueue(new NextSong(this,"fond"));
+			events.Enqueue(new Wait(this,2f,false));
+			events.Enqueue(new Thought(this,"It seems like she trusts me a little more now"));
+			events.Enqueue(new Wait (this,3f,false));
+			events.Enqueue (new NextSong(this, "theme"));
+			AdvanceScene();
+		}
+		
+		public Vector2 GetCameraCurrentPosition() {
+			return game.camera.GetPosition();
+		}
+		
+		public Vector2 GetCameraCenterPosition() {
+			return game.camera.GetCameraCenter();
+		}
+		
+		public void AddScene(CinemaState state) {
+			events.Enqueue(state);
+		}
+		
+		/// <summary>
+		/// An empty queue hands control back to gameplay, so every sequence ends in play.
+		/// </summary>
+		public void AdvanceScene() {
+			if (events.Count > 0) {
+				CurrentState = events.Dequeue();
+			}
+			else {
+				CurrentState = game.getGameplayState();
+			}
+			game.CurrentState = CurrentState;
+		}
+		
+		public void PauseGame() {
+			game.CurrentState = game.getPauseState();
+			game.PauseSong();
+		}
+		
+		public void UnpauseGame() {
+			// Restores the scene that was running, since pausing left CurrentState unchanged.
+			game.CurrentState = CurrentState;
+			game.ResumeSong();
+		}
+		
+		
+		public void ShowMenu() {
+			game.CurrentState = new EyesClose(this, game, game.getMenuState());
+			game.PauseSong();
+		}
+		public void HideMenu() {
+			game.CurrentState = new EyesOpen(this, game, CurrentState);
+			game.ResumeSong();
+		}
+	}
 }
