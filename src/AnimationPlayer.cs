@@ -41,7 +41,7 @@ namespace sleep
             {
                 // Bottom-centre of the frame, so the draw position marks where the sprite stands.
                 // A 26x40 frame gives (13, 40).
-                return new Vector2(CurrentAnimation.FrameWidth / 2.0f, (float)CurrentAnimation.FrameHeight);
+                return new Vector2(CurrentAnimation.FrameWidth / 2.0f, CurrentAnimation.FrameHeight);
             }
         }
         public Vector2 Center

@@ -60,7 +60,7 @@ namespace sleep
             // Reacts only when the helper reports the name "Player".
             if (s == "Player")
             {
-                Player p = ((Player)e);
+                Player p = (Player)e;
                 p.abilitites.AquireSami();
                 p.ActivateCat();
                 // Inactive means Draw returns early, so the cat disappears from the room.

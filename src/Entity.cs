@@ -151,10 +151,10 @@ namespace sleep
             parent = this;
             // Room collision maps mark solid pixels with this exact opaque cyan. Level art must
             // match it exactly.
-            WorldCollisionColor = new Color((byte)0,(byte)255,(byte)255,(byte)255);
+            WorldCollisionColor = new Color(0, 255, 255, 255);
             // Opaque green marks platforms that are solid only from above, as
             // HandleRefinedWorldCollision checks them for the floor only.
-            CloudCollisionColor = new Color((byte)0, (byte)255, (byte)0, (byte)255);
+            CloudCollisionColor = new Color(0, 255, 0, 255);
         }
 
         public virtual void SetCurrentRoom(Room nextRoom)

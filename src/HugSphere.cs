@@ -38,7 +38,7 @@ namespace sleep
                 // Each entity is stored at most once, even though it is touched on many frames.
                 if(!touchedEntitys.Contains(e))
                     touchedEntitys.Add(e);
-                ((Entity)e).sprite.SetFlashRenderColor(Color.Red);
+                e.sprite.SetFlashRenderColor(Color.Red);
             }
         }
         public override void SetActive(bool active)

@@ -14,7 +14,7 @@ namespace sleep
         public InBedState(Player p)
         {
             avatar = p;
-            entity = (Entity)p;
+            entity = p;
             avatar.flip = SpriteEffects.None;
             avatar.IsEntityCollidable = false;
 
@@ -37,7 +37,7 @@ namespace sleep
             else
                 Sleep();
             avatar = p;
-            entity = (Entity)p;
+            entity = p;
             avatar.flip = SpriteEffects.None;
             avatar.IsEntityCollidable = false;
 
@@ -51,7 +51,7 @@ namespace sleep
         public InBedState(Player p, Vector2 bedPos)
         {
             avatar = p;
-            entity = (Entity)p;
+            entity = p;
             avatar.flip = SpriteEffects.None;
             avatar.IsEntityCollidable = false;
 
@@ -68,7 +68,7 @@ namespace sleep
             else
                 Sleep();
             avatar = p;
-            entity = (Entity)p;
+            entity = p;
             avatar.flip = SpriteEffects.None;
             avatar.IsEntityCollidable = false;
 

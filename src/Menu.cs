@@ -21,7 +21,7 @@ namespace sleep
             // Pressing back hides the menu, which moves the game to another state within this same
             // update. The fade is redrawn only once that has happened, so it never flickers while
             // the menu stays open.
-            if ((object)game.CurrentState != (object)this)
+            if (game.CurrentState != this)
             {
                 game.DrawFadeAndText(true);
             }

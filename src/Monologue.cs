@@ -70,9 +70,9 @@ namespace sleep
 			
 			//Speed up text if spamming A
 			float actualDelay;
-			// A status of 3 or more makes each character appear almost at once, ignoring the
+			// A status of Pressed or later makes each character appear almost at once, ignoring the
 			// scene's delay.
-			if ((int)controller.A.Status() >= 3)
+			if (controller.A.Status() >= ButtonAction.Pressed)
 				actualDelay=0.002f;
 			else
 				actualDelay = delay;

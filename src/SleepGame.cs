@@ -85,7 +85,7 @@ namespace sleep
 
             // Tick count is integer-divided, so the frame step is 10000000 / 60 = 166666 ticks
             // (about 16.67 ms), not an exact sixtieth of a second.
-            TargetElapsedTime = TimeSpan.FromTicks((long)TimeSpan.TicksPerSecond / TargetFrameRate);
+            TargetElapsedTime = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / TargetFrameRate);
 
             //Partticle Effects
             //-----------------
@@ -455,7 +455,7 @@ namespace sleep
             
             // Home and Overworld run with no HUD bar; every other zone gets its default bar height
             // back. This must run before the room move so the camera uses the new bar height.
-            if ((int)name == (int)ZoneName.Home || name == ZoneName.Overworld)
+            if (name == ZoneName.Home || name == ZoneName.Overworld)
             {
                 hud.setBarHeight(0);
             }
@@ -468,7 +468,7 @@ namespace sleep
         public void NextRoom(int nextRoomNumber)
         {
             // Uses the zone already current; callers changing zone must call NextZone first.
-            if ((int)zoneManager.CurrentZone.zoneName == (uint)ZoneName.Home || zoneManager.CurrentZone.zoneName == ZoneName.Overworld)
+            if (zoneManager.CurrentZone.zoneName == ZoneName.Home || zoneManager.CurrentZone.zoneName == ZoneName.Overworld)
             {
                 hud.setBarHeight(0);
             }
