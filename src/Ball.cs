@@ -115,15 +115,14 @@ namespace sleep
 		
 		public override void StateMachineDecision ()
 		{
-			Object c = CurrentState.GetType();
-			c.ToString();
+			string state = CurrentState.GetType().ToString();
 			//Stop moving once you hit a wall
-			if (c.ToString() == "sleep.KnockBackState") {
+			if (state == "sleep.KnockBackState") {
 				CurrentState = new IdleState(this);
 			}
 			
 			//lose velocity after being thrown
-			if (c.ToString() == "sleep.ThrownState") {
+			if (state == "sleep.ThrownState") {
 				CurrentState = new IdleState(this);
 			}
 			

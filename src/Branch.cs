@@ -111,8 +111,6 @@ namespace sleep
         }
         public void HandleInput(GameTime gameTime, SleepGame game)
         {
-            GamePadState gamepad = GamePad.GetState(PlayerIndex.One);
-
             if (Back.Status() == ButtonAction.Pressed)
                 game.ToggleFillColor();
 

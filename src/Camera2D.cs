@@ -52,7 +52,6 @@ namespace sleep
       //centers the camera!
       if( freeRoam == false )
       {
-        float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
         // Shift the focus by half the viewport so it ends up centred, e.g. an 800x600 view with
         // focus (1000, 500) gives a top-left of (600, 200).
         position.X -= _halfWidth;

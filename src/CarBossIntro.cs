@@ -45,8 +45,6 @@ namespace sleep
 
         public void HandleInput(SleepGame game)
         {
-                GamePadState gamepad = GamePad.GetState(PlayerIndex.One);
-                KeyboardState keyboard = Keyboard.GetState();
                 // Each frame Y is forced to -185, which overrides the -100 set on entry.
                 int yPos = -185;
 

@@ -172,10 +172,9 @@ namespace sleep
         }
         public override void DecideEntityCollisionResolution(Entity e)
         {
-            object m = e.GetType();
-            string name = m.ToString();
+            string name = e.GetType().ToString();
             // Compares the exact runtime type name, so subclasses of Enemy are not damaged.
-            if (name.ToString() == "sleep.Enemy")
+            if (name == "sleep.Enemy")
             {
                 if (CurrentState == attackState)
                 {

@@ -82,7 +82,6 @@ namespace sleep
       // Input is ignored until the fade has finished.
       if(fadeComplete == false)
         return;
-      GamePadState currentPadState = GamePad.GetState( PlayerIndex.One );
       if(controller.A.Status() == ButtonAction.Pressed)
       {
         // The flags make each button's scene play once. They survive because this same instance is

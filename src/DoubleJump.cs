@@ -61,7 +61,6 @@ namespace sleep
 
         public override void DecideEntityCollisionResolution(Entity e)
         {
-            Entity.GetType(e);
         }
 
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch, Camera2D camera, ProjectMercury.Renderers.Renderer particleRenderer)

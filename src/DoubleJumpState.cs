@@ -32,7 +32,6 @@ namespace sleep
     {
       // Start Timing this Jump
       Vector2 velocity = entity.Velocity;
-      float nextMomentum = (float)gameTime.ElapsedGameTime.TotalSeconds;
       if (entity.hasTouchedCeiling == false)
       {
         jumpTime += (float)gameTime.ElapsedGameTime.TotalSeconds;

@@ -108,21 +108,20 @@ namespace sleep
 
 		
 		public override void StateMachineDecision() {
-			Object c = CurrentState.GetType();
-			c.ToString();
-			if (c.ToString() == "sleep.IdleState") {
+			string state = CurrentState.GetType().ToString();
+			if (state == "sleep.IdleState") {
 				// Idle enemies always start walking right; walls and edges reverse movement.
 				movement = 1.0f;
 				
 			}	
 			
 			//Stop moving once you hit a wall
-			if (c.ToString() == "sleep.KnockBackState") {
+			if (state == "sleep.KnockBackState") {
 				CurrentState = new IdleState(this);
 			}
 			
 			//lose velocity after being thrown
-			if (c.ToString() == "sleep.ThrownState") {
+			if (state == "sleep.ThrownState") {
 				CurrentState  = new IdleState(this);
 			}
 		}
@@ -134,8 +133,6 @@ namespace sleep
 			// The timer never drops below zero, so the check below cannot be skipped by an
 			// overshoot.
 			if (timer < TimeSpan.Zero) timer = TimeSpan.Zero;
-			
-			float deltaTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
 			
 			// Emitters update even while inactive or waiting, so death particles keep animating.
 			UpdateEmitters(gameTime);

@@ -311,11 +311,9 @@ namespace sleep
         public void HandleRefinedWorldCollision()
         {
             Rectangle bounds = this.BoundingRect;
-            Rectangle prevBounds = this.PreviousBoundingRect;
             Vector2 newVelocity = Velocity;
 
             Color[] data = CurrentRoom.GetCollisionData(bounds);
-            Color[] prevData = CurrentRoom.GetCollisionData(prevBounds);
 
             Point center = bounds.Center;
             center.X -= bounds.Location.X;

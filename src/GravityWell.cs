@@ -77,7 +77,6 @@ namespace sleep
         public override void Update(GameTime gameTime, List<Entity> entities)
         {
             base.Update(gameTime);
-            float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
             // Particles are emitted and updated even while the well is inactive, because this runs
             // before the IsActive check.
             UpdateParticles(gameTime);
@@ -115,8 +114,6 @@ namespace sleep
 
         public override void DecideEntityCollisionResolution(Entity e)
         {
-            Object o = e.GetType();
-            String currentEntity = o.ToString();
         }
 
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch, Camera2D camera, ProjectMercury.Renderers.Renderer particleRenderer)
@@ -130,8 +127,7 @@ namespace sleep
             //Move our source to the sprite's center
             this.textureEmitter.Trigger(this.Position);
 
-            float dt;
-            dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
             if (textureEmitter != null && textureEmitter.Initialised)
             {
                 this.textureEmitter.Update(dt);

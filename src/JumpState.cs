@@ -43,9 +43,7 @@ namespace sleep
 
 		public override void Update (GameTime gameTime)
 		{
-			Vector2 velocity;
-			float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
-			velocity = entity.Velocity;
+			Vector2 velocity = entity.Velocity;
 
 			//if you hit your head against the ceiling, end jump and go into fall state	
 			if (!entity.hasTouchedCeiling) {

@@ -57,8 +57,7 @@ namespace sleep
         }
         public override void DecideEntityCollisionResolution(Entity e)
         {
-            Type eType = e.GetType();
-            string s = eType.ToString();
+            string s = e.GetType().ToString();
             // Matches only the exact Player type name, so a subclass of Player would not heal.
             if (s == "sleep.Player")
             {

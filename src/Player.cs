@@ -579,9 +579,7 @@ namespace sleep
 
         public override void DecideEntityCollisionResolution(Entity e)
         {
-            Type type = e.GetType();
             string str = Entity.GetType(e);
-            type.ToString();
 
             if (str == "Enemy")
             {

@@ -429,14 +429,12 @@ namespace sleep
         //New Game Play stuff starts here!
         public void DrawPause()
         {
-            Texture2D texture = pressStart;
-            spriteBatch.Draw(texture, Vector2.Zero, Color.White);
+            spriteBatch.Draw(pressStart, Vector2.Zero, Color.White);
         }
 
         public void DrawMenu()
         {
-            Texture2D texture = menuScreen;
-            spriteBatch.Draw(texture, Vector2.Zero, Color.White);
+            spriteBatch.Draw(menuScreen, Vector2.Zero, Color.White);
         }
         
         public void SetRoomBlur(Vector2 blur)
@@ -480,8 +478,7 @@ namespace sleep
             zoneManager.CurrentZone.MoveToNewRoom(nextRoomNumber);
             // Reads the room from the player after the move, so it relies on the zone updating the
             // player's room.
-            Room rmm = player.CurrentRoom;
-            player.Reset(rmm.Center);
+            player.Reset(player.CurrentRoom.Center);
         }
 
         public void NextRoom(Door nxt)

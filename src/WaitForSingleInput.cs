@@ -76,10 +76,6 @@ namespace sleep
         public void HandleInput(SleepGame game)
         {
 
-            // get all of our input states
-            GamePadState gPadState = GamePad.GetState(PlayerIndex.One);
-            KeyboardState keyboardState = Keyboard.GetState();
-
             //since my button setup has already been hijacked, it makes sense to her to just check if the button is pressed
 
 
