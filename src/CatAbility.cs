@@ -61,7 +61,7 @@ namespace sleep
             if (s == "Player")
             {
                 Player p = (Player)e;
-                p.abilitites.AquireSami();
+                p.abilities.AquireSami();
                 p.ActivateCat();
                 // Inactive means Draw returns early, so the cat disappears from the room.
                 this.IsActive = false;

@@ -293,7 +293,7 @@ namespace sleep
         //------------------------------------------
         //Key Parsing
         //------------------------------------------
-        public void DeciferKey(Color[] key)
+        public void DecipherKey(Color[] key)
         {
             doorToZoneNumber = ColorToNumber.DoorKey(key[0]);
             doorToRoomNumber = ColorToNumber.DoorKey(key[1]);

@@ -65,7 +65,7 @@ namespace sleep
         HurtSphere hurt;
         HurtAttack attack;
         HugSphere hugs;
-        public PlayerAbilities abilitites;
+        public PlayerAbilities abilities;
 
         public Vector2 PositionRelativeToCamera;
 
@@ -194,7 +194,7 @@ namespace sleep
 
             Position = position;
             positionList.Enqueue(Position);
-            abilitites = new PlayerAbilities(this);
+            abilities = new PlayerAbilities(this);
 
             info = new PlayerMovementInfo();
 
@@ -455,7 +455,7 @@ namespace sleep
                 // The double jump comes back only on the frame the hero lands, not on every frame
                 // spent on the ground.
                 if (!wasTouchingGround)
-                    abilitites.ResetDoubleJump();
+                    abilities.ResetDoubleJump();
 
                 if (CurrentState == knockBackState)
                     sprite.PlayAnimation(knockBackAnimation);
@@ -643,7 +643,7 @@ namespace sleep
 
                     if (e.IsActive)
                     {
-                        abilitites.AquireDoubleJump();
+                        abilities.AquireDoubleJump();
                         e.IsActive = false;
                         cinemaObject.AquireCatAbility();
                     }
@@ -653,7 +653,7 @@ namespace sleep
 
                     if (e.IsActive)
                     {
-                        abilitites.AquireSamiAttack();
+                        abilities.AquireSamiAttack();
                         e.IsActive = false;
                         cinemaObject.AquireCatAbility();
                     }
@@ -784,7 +784,7 @@ namespace sleep
                 // jumping. Releasing Jump turns cloud collision back on.
                 if (pitch == -1)
                 {
-                    DeactivateCloudPlaform();
+                    DeactivateCloudPlatform();
                     hasTouchedGround = false;
                     CurrentState = new FallState(this, info.GravityAcceleration);
                 }
@@ -795,7 +795,7 @@ namespace sleep
             }
             else if (JumpButton.Status() == ButtonAction.Released)
             {
-                ActivateCloudPlaform();
+                ActivateCloudPlatform();
                 this.CancelJump();
             }
 
@@ -817,7 +817,7 @@ namespace sleep
 
 
             // Help Buttons
-            if (HelpButton.Status() == ButtonAction.Pressed && abilitites.HasSami())
+            if (HelpButton.Status() == ButtonAction.Pressed && abilities.HasSami())
             {
                 // A cat more than 100 units away is snapped back to the hero rather than made to
                 // attack.
@@ -825,7 +825,7 @@ namespace sleep
                     cat.Reset(Position);
                 else
                 {
-                    if (abilitites.HasCatAttack())
+                    if (abilities.HasCatAttack())
                         cat.Attack();
                 }
             }
@@ -914,12 +914,12 @@ namespace sleep
                 return true;
             }
 
-            if (abilitites.CanDoubleJump())
+            if (abilities.CanDoubleJump())
             {
                 // A double jump clears the cat's trail and drops the cat from the hero's position.
                 if (type == "JumpState" || type == "FallState")
                 {
-                    abilitites.DoubleJumpPerformed();
+                    abilities.DoubleJumpPerformed();
                     positionList.Clear();
                     cat.Reset(Position);
                     cat.hasTouchedGround = false;
@@ -1323,11 +1323,11 @@ namespace sleep
         }
 
         #region Platform Ability
-        public void DeactivateCloudPlaform()
+        public void DeactivateCloudPlatform()
         {
             CloudCollisionColor = Color.White;
         }
-        public void ActivateCloudPlaform()
+        public void ActivateCloudPlatform()
         {
             CloudCollisionColor = Color.Lime;
         }

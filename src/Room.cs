@@ -717,7 +717,7 @@ namespace sleep
                 {
                     t = new EventTrigger(this, pos, index++);
                 }
-                t.DeciferKey(data);
+                t.DecipherKey(data);
                 registerEntity(t);
             }
         }
@@ -747,7 +747,7 @@ namespace sleep
                     //subscribe to the fire event...
                     d.Fire += new Door.FireDelegate(parent.NextRoomCallback);
 
-                    d.DeciferKey(data);
+                    d.DecipherKey(data);
                     registerEntity(d);
                 }
                 if (entityPositions.ContainsKey(Color.Yellow))
@@ -772,7 +772,7 @@ namespace sleep
                     //subscribe to the fire event...
                     d.Fire += new Door.FireDelegate(parent.NextRoomCallback);
 
-                    d.DeciferKey(data);
+                    d.DecipherKey(data);
                     d.SetToAutomatic();
                     registerEntity(d);
                 }

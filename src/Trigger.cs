@@ -46,7 +46,7 @@ namespace sleep
             coolDownTimer = coolDownTime;
         }
 
-        public void DeciferKey(Color[] key)
+        public void DecipherKey(Color[] key)
         {
             eventNumber = ColorToNumber.TriggerKey(key);
         }

@@ -25,7 +25,7 @@ namespace Sleep.Tests
                 // Walking right meets the cat, then the double jump, whose scene holds the world.
                 game.Hold(Keys.D);
                 Assert.True(game.StepUntil(() => cat.IsActive, 120));
-                Assert.True(hero.abilitites.HasSami());
+                Assert.True(hero.abilities.HasSami());
                 Assert.True(game.StepUntil(() => game.StateName == "Wait", 120));
                 game.Hold();
                 Assert.True(game.StepUntil(() => game.StateName == "Thought", 300));
@@ -60,7 +60,7 @@ namespace Sleep.Tests
                 // The cat-attack item in the next room, then Y sends the cat dashing.
                 hero.Reset(new Vector2(853 + 60, 441));
                 game.Hold(Keys.D);
-                Assert.True(game.StepUntil(() => hero.abilitites.HasCatAttack(), 120));
+                Assert.True(game.StepUntil(() => hero.abilities.HasCatAttack(), 120));
                 game.Hold();
                 Assert.True(game.StepUntil(() => game.CurrentState == game.gameplay, 900));
                 Assert.True(game.StepUntil(() => cat.CurrentState.distance <= 100, 300));
