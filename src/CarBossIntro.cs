@@ -49,8 +49,8 @@ namespace sleep
                 int yPos = -185;
 
                 game.carPosition.Y = yPos;
-                int timeToEnd = 370;
-                if (game.carPosition.X < timeToEnd)
+                int endPositionX = 370;
+                if (game.carPosition.X < endPositionX)
                 {
                     
                     // The step grows by 1 every third frame. For example, speeds go
@@ -66,7 +66,7 @@ namespace sleep
                 }
                 // This uses a strict '>' while the move above uses '<'. Because the step grows
                 // past 1, X jumps over 370, so the end is reached.
-                if(game.carPosition.X > timeToEnd)
+                if(game.carPosition.X > endPositionX)
                 {
                     // Clearing entered lets the next entry reset the car to X=-1000.
                     entered = false;

@@ -68,28 +68,28 @@ namespace sleep
     public override void ApplyPhysics(GameTime gameTime)
     {
       // Method apply physics because we need its pieces in other movement states
-      float momentum = (float)gameTime.ElapsedGameTime.TotalSeconds;
-      Vector2 previousVelocity = entity.Velocity;
+      float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
+      Vector2 velocity = entity.Velocity;
       // Input accelerates sideways, and drag applies only when there is no input.
-      previousVelocity.X += (entity.movement * entity.info.WalkAccel * momentum);
+      velocity.X += (entity.movement * entity.info.WalkAccel * elapsed);
       if (entity.movement == 0.0f)
-      {previousVelocity.X *= entity.info.AirDragFactor;}
-      previousVelocity.X = MathHelper.Clamp(previousVelocity.X, -entity.info.WalkSpeed, entity.info.WalkSpeed);
+      {velocity.X *= entity.info.AirDragFactor;}
+      velocity.X = MathHelper.Clamp(velocity.X, -entity.info.WalkSpeed, entity.info.WalkSpeed);
       // Save position and shift character
       entity.PreviousPosition = entity.Position;
-      entity.Position = entity.Position + (previousVelocity * momentum);
+      entity.Position = entity.Position + (velocity * elapsed);
       // Position snaps to whole pixels. An axis that did not move a whole pixel has its velocity
       // zeroed, e.g. 20 px/s at 60 fps is 0.33 px, which rounds back and stops.
       entity.Position = new Vector2((float)Math.Round(entity.Position.X), (float)Math.Round(entity.Position.Y));
       if (entity.Position.X == entity.PreviousPosition.X)
       {
-        previousVelocity.X = 0f;
+        velocity.X = 0f;
       }
       if (entity.Position.Y == entity.PreviousPosition.Y)
       {
-        previousVelocity.Y = 0f;
+        velocity.Y = 0f;
       }
-      entity.Velocity = previousVelocity;
+      entity.Velocity = velocity;
     }
   }
 }

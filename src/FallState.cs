@@ -24,7 +24,7 @@ namespace sleep
         }
 
         // falls with the run speed as horizontal limit
-        public FallState(Entity e, float grav, bool lame)
+        public FallState(Entity e, float grav, bool running)
         {
             entity = e;
             moveSpeed = entity.info.RunSpeed;

@@ -53,12 +53,12 @@ namespace sleep
             sprite.SetRenderColor(renderColor);
 
 
-            int w = 99;
-            int x = 0;
-            int z = 99;
-            int y = 0;
+            int width = 99;
+            int left = 0;
+            int height = 99;
+            int top = 0;
             // A 99x99 box starting at the sprite origin.
-            localBounds = new Rectangle(x, y, w, z);
+            localBounds = new Rectangle(left, top, width, height);
 
             CreateWellParticles(cm);
         }

@@ -26,7 +26,7 @@ namespace sleep
 		/// <summary>
 		/// The bool is never read; choosing this overload is what gives the run speed cap.
 		/// </summary>
-		public JumpState(Entity e, bool lame) {
+		public JumpState(Entity e, bool running) {
 			entity = e;
 			moveSpeed = entity.info.RunSpeed;
 			maxJumpTime = entity.info.MaxJumpTime;

@@ -25,11 +25,11 @@ namespace sleep
         avatar.flip = avatar.flip ^ SpriteEffects.FlipVertically;
         avatar.MovementState = avatar.getFallUsdState();
       }
-      float momentum = (float)gameTime.ElapsedGameTime.TotalSeconds;
+      float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
       Vector2 currentVelocity = avatar.Velocity;
       // Clamped in both directions because gravity can be negative, e.g. at 1200 more gravity adds
       // nothing.
-      currentVelocity.Y += Gravity * momentum;
+      currentVelocity.Y += Gravity * elapsed;
       if (currentVelocity.Y < -1200.0f)
       { currentVelocity.Y = -1200.0f;}
       else if ( currentVelocity.Y > 1200.0f )

@@ -55,33 +55,33 @@ namespace sleep
     }
     public override void ApplyPhysics(GameTime gameTime)
     {
-      float momentum = (float)gameTime.ElapsedGameTime.TotalSeconds;
-      Vector2 previousVelocity = entity.Velocity;
-      previousVelocity.X += (entity.movement * entity.info.WalkAccel * momentum);
+      float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
+      Vector2 velocity = entity.Velocity;
+      velocity.X += (entity.movement * entity.info.WalkAccel * elapsed);
       // Gravity is applied on the ground too, limited to plus or minus MaxFallSpeed.
-      previousVelocity.Y = MathHelper.Clamp(
-        previousVelocity.Y + (entity.GravityAcceleration * momentum),
+      velocity.Y = MathHelper.Clamp(
+        velocity.Y + (entity.GravityAcceleration * elapsed),
         -entity.MaxFallSpeed, entity.MaxFallSpeed
       );
       if (entity.movement == 0.0f)
-      {previousVelocity.X *= entity.info.GroundDragFactor;}
+      {velocity.X *= entity.info.GroundDragFactor;}
       // Abs keeps the clamp range valid even if a negative speed is passed in.
-      previousVelocity.X = MathHelper.Clamp(previousVelocity.X, -(Math.Abs(actualMoveSpeed)), (Math.Abs(actualMoveSpeed)) );
+      velocity.X = MathHelper.Clamp(velocity.X, -(Math.Abs(actualMoveSpeed)), (Math.Abs(actualMoveSpeed)) );
       // Save Previous Position
       entity.PreviousPosition = entity.Position;
       // Apply Velocity, shift
-      entity.Position = entity.Position + (previousVelocity * momentum);
+      entity.Position = entity.Position + (velocity * elapsed);
       // Snap to whole pixels. An axis that moved less than a pixel loses its velocity.
       entity.Position = new Vector2((float)Math.Round(entity.Position.X), (float)Math.Round(entity.Position.Y));
       if (entity.Position.X == entity.PreviousPosition.X)
       {
-        previousVelocity.X = 0f;
+        velocity.X = 0f;
       }
       if (entity.Position.Y == entity.PreviousPosition.Y)
       {
-        previousVelocity.Y = 0f;
+        velocity.Y = 0f;
       }
-      entity.Velocity = previousVelocity;
+      entity.Velocity = velocity;
     }
   }
 }

@@ -66,7 +66,7 @@ namespace sleep
         private HUD hud;
 
         public Controller controller;
-        private Button A;
+        private Button backButton;
 
         public CinemaState CurrentState;
         public Gameplay gameplay;
@@ -224,7 +224,7 @@ namespace sleep
 
 			// Back button with a charge value of 5; a short press toggles arrow colours, a
 			// completed charge restarts the demo.
-			A = new Button(Buttons.Back, 5); //EMERGENCY STOP AKA RESTART
+			backButton = new Button(Buttons.Back, 5); //EMERGENCY STOP AKA RESTART
         }
 
         private void InitDemoGame()
@@ -280,12 +280,12 @@ namespace sleep
 
             // Status is queried twice per frame; the second branch only runs if the first query
             // did not report Pressed.
-            A.Update(gameTime);
-            if (A.Status() == ButtonAction.Pressed)
+            backButton.Update(gameTime);
+            if (backButton.Status() == ButtonAction.Pressed)
             {
                 zoneManager.CurrentZone.ToggleFillColor();
             }
-            else if (A.Status() == ButtonAction.ChargeComplete)
+            else if (backButton.Status() == ButtonAction.ChargeComplete)
             {
                 InitDemoGame();
             }

@@ -41,7 +41,7 @@ namespace Sleep.Tests
             {
                 // A button let go since the last poll reports Released once it is polled; there is
                 // no pad here to press it.
-                Button back = (Button)typeof(SleepGame).GetField("A", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game);
+                Button back = (Button)typeof(SleepGame).GetField("backButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game);
                 typeof(Button).GetField("wasPressed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(back, true);
                 game.Step();
                 Assert.Equal(ButtonAction.Released, back.Status());
